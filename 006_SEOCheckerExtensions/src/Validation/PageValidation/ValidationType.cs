@@ -1,0 +1,11 @@
+namespace SEOChecker.Extensions.Validation.PageValidation
+{
+    /// <summary>
+    /// Whether an error comes from content the editor entered or from the template markup.
+    /// </summary>
+    public enum ValidationType
+    {
+        Content,
+        Template
+    }
+}

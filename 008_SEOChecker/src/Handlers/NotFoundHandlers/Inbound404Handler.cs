@@ -1,0 +1,96 @@
+using SEOChecker.Core.Config;
+using SEOChecker.Core.Extensions;
+using SEOChecker.Core.Helpers;
+using System.Web;
+using umbraco;
+using umbraco.interfaces;
+
+namespace SEOChecker.Handlers.NotFoundHandlers
+{
+   /// <summary>
+   /// Not-found handler that serves the configured not-found page for unknown addresses, and sends
+   /// the root path to its slash-terminated form.
+   /// </summary>
+   public class Inbound404Handler : INotFoundHandler
+   {
+      public Inbound404Handler()
+      {
+      }
+      /// <summary>
+      /// Determins if the URL will be cached. If this is false the the handler is called every time
+      /// </summary>
+      public bool CacheUrl
+      {
+         get
+         {
+            // Returning false keeps the result out of the URL cache, so Execute runs on every
+            // unknown address.
+            return false;
+         }
+      }
+
+      private int redirectIDvar = -1;
+      /// <summary>
+      /// Executes the handler and returns true/false to stop or continue the chain of INotFoundHandlers (ordered bij priority asc)
+      /// </summary>
+      /// <param name="url">The URL not found in Umbraco</param>
+      /// <returns>true/false to stop or continue the chain of INotFoundHandlers (ordered bij priority asc)</returns>
+      public bool Execute(string url)
+      {
+         var httpContext = HttpContext.Current;
+         var rootUrl = UrlHelper.StripSlashesAndExtension(umbraco.GlobalSettings.Path);
+         // Comparing after stripping slashes and extension lets "/umbraco", "/umbraco/" and
+         // "/umbraco.aspx" all match the root path.
+         if (UrlHelper.StripSlashesAndExtension(url).Equals(rootUrl, System.StringComparison.CurrentCultureIgnoreCase))
+         {
+            // Redirect target always ends in a slash; returning false afterwards lets the
+            // remaining handlers in the chain run.
+            HttpContext.Current.Response.RedirectPermanent(string.Format("/{0}/", rootUrl));
+            return false;
+         }
+         else
+         {
+            // The status is set to 404 before the config lookup, so the response stays 404 even
+            // when no not-found page is configured.
+            setRedirectID(0, 404, "404 Not Found");
+            NotFoundConfig notFoundPageConfig = httpContext.GetNotfoundPageConfig();
+            if (notFoundPageConfig != null)
+            {
+               redirectIDvar = notFoundPageConfig.NodeId;
+               // Items.Add throws if the key is already present, so this relies on Execute running
+               // at most once per request.
+               httpContext.Items.Add(SEOChecker.Core.Constants.HttpItems.SEONotFoundPageId, notFoundPageConfig.NodeId);
+               // Returning true stops the handler chain, using the configured node as the page to
+               // render.
+               return true;
+            }
+         }
+         return false;
+      }
+
+
+      private void setRedirectID(int id, int status, string invalidvar)
+      {
+         // An id of 0 is stored as -1, the same value used when no page is set.
+         redirectIDvar = id == 0 ? -1 : id;
+         HttpContext.Current.Response.StatusCode = status;
+         HttpContext.Current.Response.Status = invalidvar;
+
+         // A Location header is only added for a 301 with a positive node id; the 404 path above
+         // never takes this branch.
+         if (status == 301 && redirectIDvar > 0)
+         {
+               HttpContext.Current.Response.AddHeader("location", library.NiceUrl(redirectID));
+         }
+      }
+
+      public int redirectID
+      {
+         get
+         {
+            return redirectIDvar;
+         }
+      }
+
+   }
+}
