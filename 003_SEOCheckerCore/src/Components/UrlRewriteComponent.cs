@@ -6,6 +6,7 @@ using Umbraco.Core;
 using Umbraco.Core.Composing;
 using Umbraco.Web;
 using SEOChecker.Core.Config;
+using SEOChecker.Core.Extensions;
 using SEOChecker.Core.Providers;
 using SEOChecker.Core.Providers.UrlProviders;
 

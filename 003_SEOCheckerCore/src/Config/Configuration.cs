@@ -810,6 +810,7 @@ namespace SEOChecker.Core.Config
         public static bool DisableValidationQueueModule => ConfigurationManager.AppSettings["SEOChecker.DisableValidationQueueModule"].ToBoolean();
         public static bool LogDebugHTML => ConfigurationManager.AppSettings["SEOChecker.LogDebugHTML"].ToBoolean();
         public static bool ShowDomainNameInDomainSettings => ConfigurationManager.AppSettings["SEOChecker.ShowDomainNameInDomainSettings"].ToBoolean();
+        public static bool UseMediumTrust => ConfigurationManager.AppSettings["SEOChecker.UseMediumTrust"].ToBoolean();
         public static bool ForceHttps => ConfigurationManager.AppSettings["SEOChecker.ForceHttps"].ToBoolean();
         public static string ReservedUrls => ConfigurationManager.AppSettings["Umbraco.Core.ReservedUrls"];
         public static string ReservedPaths => ConfigurationManager.AppSettings["Umbraco.Core.ReservedPaths"];

@@ -108,6 +108,17 @@ namespace SEOChecker.Core.Extensions
             return (!s.IsNullOrWhiteSpace() && (s.Equals("true", StringComparison.CurrentCultureIgnoreCase) || s.Equals("1")));
         }
 
+        public static string EnsureRelativeUrl(this string url) => Helpers.UrlHelper.EnsureRelativeUrl(url);
+        public static string EnsureFirstSlash(this string url) => Helpers.UrlHelper.EnsureFirstSlash(url);
+        public static string StripLastSlash(this string url) => Helpers.UrlHelper.StripLastSlash(url);
+        public static string StripFirstAndLastSlash(this string url) => Helpers.UrlHelper.StripFirstAndLastSlash(url);
+        public static string CombineUrlAndQueryString(this string url, string queryString) => Helpers.UrlHelper.CombineUrlAndQueryString(url, queryString);
+
+        public static bool ToBoolean(this string s, bool defaultValue)
+        {
+            return s.IsNullOrWhiteSpace() ? defaultValue : s.ToBoolean();
+        }
+
         public static T ToEnum<T>(this string s)
         {
             // Throws on null or on a name the enum lacks.

@@ -74,5 +74,51 @@ namespace SEOChecker.Core.Extensions
             // here.
             node.Attributes(attributeName).FirstOrDefault().Value = value;
         }
+
+        /// <summary>
+        /// The child element of the document's root with this name, or null.
+        /// </summary>
+        public static XElement SelectSingleNode(this XDocument doc, string elementName)
+        {
+            return doc.Root?.Element(elementName);
+        }
+
+        public static XElement SelectSingleNode(this XElement node, string elementName)
+        {
+            return node?.Element(elementName);
+        }
+
+        /// <summary>
+        /// Creates an element on the root element and returns it.
+        /// </summary>
+        public static XElement CreateNode(this XDocument doc, string elementName)
+        {
+            var node = new XElement(elementName);
+            doc.Root.Add(node);
+            return node;
+        }
+
+        public static string GetAttributeValue(this XElement node, string attributeName)
+        {
+            return node?.Attribute(attributeName)?.Value ?? string.Empty;
+        }
+
+        public static bool GetBooleanAttributeValue(this XElement node, string attributeName, bool defaultValue = false)
+        {
+            return node.GetAttributeValue(attributeName).ToBoolean(defaultValue);
+        }
+
+        /// <summary>
+        /// The value of the child element with this name; string.Empty when there is none.
+        /// </summary>
+        public static string SelectSingleValue(this XDocument doc, string elementName)
+        {
+            return doc.SelectSingleNode(elementName)?.Value ?? string.Empty;
+        }
+
+        public static string SelectSingleValue(this XElement node, string elementName)
+        {
+            return node.SelectSingleNode(elementName)?.Value ?? string.Empty;
+        }
     }
 }

@@ -11,11 +11,8 @@ namespace SEOChecker.Core.HealthChecks
     [HealthCheck("6D03A225-4E37-487E-9CCC-F79CFF8024BA", "SEO Checker issues",
     Description = "Checks if there are still some SEO issues to fix on the site.",
     Group = "SEO Checker")]
-    public class InboundLinkErrorsHealthcheck : Umbraco.Web.HealthCheck.HealthCheck
+    public class InboundLinkErrorsHealthcheck : global::Umbraco.Web.HealthCheck.HealthCheck
     {
-        public InboundLinkErrorsHealthcheck(HealthCheckContext healthCheckContext) : base(healthCheckContext)
-        {
-        }
 
         /// <summary>
         /// Always returns three statuses in a fixed order: inbound links, on-page issues,
@@ -32,8 +29,8 @@ namespace SEOChecker.Core.HealthChecks
             // failure.
             var anonymousCheck = !SingleTon<RedirectsRepository>.Instance.GetAllBrokenLinks(string.Empty, true, true).Any();
             var message = anonymousCheck
-                ? HealthCheckContext.ApplicationContext.Services.TextService.Localize("SeoChecker/inboundLinksValid")
-                : HealthCheckContext.ApplicationContext.Services.TextService.Localize("SeoChecker/inboundLinksNotValid");
+                ? Helpers.ContextHelper.Services.TextService.Localize("SeoChecker/inboundLinksValid")
+                : Helpers.ContextHelper.Services.TextService.Localize("SeoChecker/inboundLinksNotValid");
             return new HealthCheckStatus(message)
             {
                 ResultType = anonymousCheck ? StatusResultType.Success : StatusResultType.Warning
@@ -46,8 +43,8 @@ namespace SEOChecker.Core.HealthChecks
             // flags.
             var anonymousCheck = !SingleTon<ValidationIssuesRepository>.Instance.GetAll(true, true, true).Any();
             var message = anonymousCheck
-                ? HealthCheckContext.ApplicationContext.Services.TextService.Localize("SeoChecker/onPageValid")
-                : HealthCheckContext.ApplicationContext.Services.TextService.Localize("SeoChecker/onPageNotValid");
+                ? Helpers.ContextHelper.Services.TextService.Localize("SeoChecker/onPageValid")
+                : Helpers.ContextHelper.Services.TextService.Localize("SeoChecker/onPageNotValid");
             return new HealthCheckStatus(message)
             {
                 ResultType = anonymousCheck ? StatusResultType.Success : StatusResultType.Warning
@@ -59,8 +56,8 @@ namespace SEOChecker.Core.HealthChecks
             // Success only when no configuration issues are returned; a warning otherwise.
             var anonymousCheck = !SingleTon<ConfigurationIssuesRepository>.Instance.GetAll(true, true, null).Any();
             var message = anonymousCheck
-                ? HealthCheckContext.ApplicationContext.Services.TextService.Localize("SeoChecker/configurationValid")
-                : HealthCheckContext.ApplicationContext.Services.TextService.Localize("SeoChecker/configurationNotValid");
+                ? Helpers.ContextHelper.Services.TextService.Localize("SeoChecker/configurationValid")
+                : Helpers.ContextHelper.Services.TextService.Localize("SeoChecker/configurationNotValid");
             return new HealthCheckStatus(message)
             {
                 ResultType = anonymousCheck ? StatusResultType.Success : StatusResultType.Warning

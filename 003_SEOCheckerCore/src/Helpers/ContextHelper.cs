@@ -16,7 +16,7 @@ namespace SEOChecker.Core.Helpers
         {
             // Outside a request the current context is null, so one is built from the current
             // HttpContext.
-            var context = Umbraco.Web.Composing.Current.UmbracoContext;
+            var context = global::Umbraco.Web.Composing.Current.UmbracoContext;
             context =
                 context ??
                 LightInjectHelper.GetInstance<IUmbracoContextFactory>()
@@ -25,12 +25,12 @@ namespace SEOChecker.Core.Helpers
             return context;
         }
 
-        public static UmbracoHelper UmbracoHelper => Umbraco.Web.Composing.Current.UmbracoHelper;
+        public static UmbracoHelper UmbracoHelper => global::Umbraco.Web.Composing.Current.UmbracoHelper;
 
         /// <summary>
         /// Use the umbracoDbDSN conection string DB
         /// </summary>
-        public static IDatabase DataBase => new Database("umbracoDbDSN");
+        public static IDatabase DataBase => new Database(System.Configuration.ConfigurationManager.ConnectionStrings["umbracoDbDSN"].ConnectionString, DatabaseType.Resolve(System.Configuration.ConfigurationManager.ConnectionStrings["umbracoDbDSN"].ProviderName, null), System.Data.Common.DbProviderFactories.GetFactory(System.Configuration.ConfigurationManager.ConnectionStrings["umbracoDbDSN"].ProviderName));
 
         public static ServiceContext Services
         {
@@ -39,7 +39,7 @@ namespace SEOChecker.Core.Helpers
                 // Only the read of the reference is locked; calls on the services are not.
                 lock (_lock)
                 {
-                    return Umbraco.Web.Composing.Current.Services;
+                    return global::Umbraco.Web.Composing.Current.Services;
                 }
             }
         }

@@ -44,7 +44,7 @@ namespace SEOChecker.Core.Helpers
             var appDomain = AppDomain.CurrentDomain;
             // A separate shadow-copied domain is used only under full trust; otherwise assemblies
             // load into the current domain and stay loaded.
-            if (!Configuration.UseMediumTrust && umbraco.GlobalSettings.ApplicationTrustLevel > AspNetHostingPermissionLevel.Medium)
+            if (!Configuration.UseMediumTrust && ApplicationTrustLevel > AspNetHostingPermissionLevel.Medium)
             {
                 var setup = new AppDomainSetup
                 {
@@ -76,13 +76,35 @@ namespace SEOChecker.Core.Helpers
             {
                 // Must repeat the same condition as when the domain was created, so the current
                 // domain is never unloaded.
-                if (!Configuration.UseMediumTrust && umbraco.GlobalSettings.ApplicationTrustLevel > AspNetHostingPermissionLevel.Medium)
+                if (!Configuration.UseMediumTrust && ApplicationTrustLevel > AspNetHostingPermissionLevel.Medium)
                 {
                     AppDomain.Unload(appDomain);
                 }
             }
 
             return new string[0];
+        }
+
+        /// <summary>
+        /// The highest ASP.NET trust level the application is granted.
+        /// </summary>
+        private static AspNetHostingPermissionLevel ApplicationTrustLevel
+        {
+            get
+            {
+                foreach (var level in new[] { AspNetHostingPermissionLevel.Unrestricted, AspNetHostingPermissionLevel.High, AspNetHostingPermissionLevel.Medium, AspNetHostingPermissionLevel.Low, AspNetHostingPermissionLevel.Minimal })
+                {
+                    try
+                    {
+                        new AspNetHostingPermission(level).Demand();
+                        return level;
+                    }
+                    catch (System.Security.SecurityException)
+                    {
+                    }
+                }
+                return AspNetHostingPermissionLevel.None;
+            }
         }
 
         /// <summary>

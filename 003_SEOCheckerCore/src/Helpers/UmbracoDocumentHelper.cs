@@ -7,6 +7,7 @@ using SEOChecker.Core.Entities;
 using SEOChecker.Core.Repository.Umbraco;
 using Umbraco.Core.Models;
 using SEOChecker.Core.DataTypeValues;
+using SEOChecker.Core.Extensions;
 using SEOChecker.Core.Extensions.UmbracoExtensions;
 
 namespace SEOChecker.Core.Helpers

@@ -22,7 +22,7 @@ namespace SEOChecker.Core.Helpers
                 .Select(a => new PublishInfo()
                 {
                     DocumentId = a.id,
-                    IsPublished = a.node.Id != 0
+                    IsPublished = a.node != null
                 })
                 .ToList();
         }

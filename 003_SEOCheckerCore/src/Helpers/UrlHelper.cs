@@ -8,7 +8,6 @@ using SEOChecker.Core.Providers.UrlProviders;
 using SEOChecker.Core.Repository.Umbraco;
 using SEOChecker.Core.Umbraco.Context;
 using SEOChecker.Core.Validation.ConfigurationValidators;
-using SEOChecker.Extensions.Logging;
 using SEOChecker.Extensions.Providers.UrlRewriteProvider;
 using SEOChecker.Extensions.Umbraco.Context;
 using UrlBuilder = SEOChecker.Extensions.Providers.UrlRewriteProvider.UrlBuilder;

@@ -23,7 +23,7 @@ namespace SEOChecker.Core.Helpers
         }
 
 
-        public static bool ValidateContentContainsKeyword(string keyword, string content, bool matchWholeWord)
+        public static bool ValidateContentContainsKeyword(string keyword, string content, bool isValidatingBodyContent = false)
         {
             // Every space-separated word must appear in the content, in any order and anywhere in
             // it.
@@ -37,7 +37,7 @@ namespace SEOChecker.Core.Helpers
                 // The content may hold HTML-encoded text, so the encoded form of the word is tried
                 // as well.
                 var htmlEncodedPattern = HttpUtility.HtmlEncode(part);
-                if (matchWholeWord)
+                if (isValidatingBodyContent)
                 {
                     pattern = String.Format("\\b{0}\\b", part);
                     htmlEncodedPattern = String.Format("\\b{0}\\b", htmlEncodedPattern);

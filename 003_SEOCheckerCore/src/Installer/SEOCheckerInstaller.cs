@@ -2,7 +2,6 @@ using SEOChecker.Core.Installer;
 using Umbraco.Core.Cache;
 using Umbraco.Core.Composing;
 using Umbraco.Core.Logging;
-using Umbraco.Core.Migrations.Install;
 using Umbraco.Core.Migrations.Upgrade;
 using Umbraco.Core.Scoping;
 using Umbraco.Core.Services;
@@ -15,11 +14,11 @@ namespace SEOChecker.Core.Installer
     public class SEOCheckerInstaller :IComponent
     {
         private readonly IScopeProvider _scopeProvider;
-        private readonly Umbraco.Core.Migrations.IMigrationBuilder _migrationBuilder;
+        private readonly global::Umbraco.Core.Migrations.IMigrationBuilder _migrationBuilder;
         private readonly IKeyValueService _keyValueService;
         private readonly ILogger _logger;
 
-        public SEOCheckerInstaller(IScopeProvider scopeProvider, Umbraco.Core.Migrations.IMigrationBuilder migrationBuilder, IKeyValueService keyValueService, ILogger logger)
+        public SEOCheckerInstaller(IScopeProvider scopeProvider, global::Umbraco.Core.Migrations.IMigrationBuilder migrationBuilder, IKeyValueService keyValueService, ILogger logger)
         {
             _scopeProvider = scopeProvider;
             _migrationBuilder = migrationBuilder;

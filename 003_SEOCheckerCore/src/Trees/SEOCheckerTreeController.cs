@@ -343,7 +343,7 @@ namespace SEOChecker.Core.Trees
             if (id.AsString().StartsWith("scheduledValidation"))
             {
                 // Delete
-                menu.Items.Add<Umbraco.Web.Actions.ActionDelete>(Services.TextService.Localize($"actions/{"delete"}"),
+                menu.Items.Add<global::Umbraco.Web.Actions.ActionDelete>(Services.TextService.Localize($"actions/{"delete"}"),
                     true, false);
             }
 

@@ -1,5 +1,5 @@
 using SEOChecker.Core.Config;
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Extensions.Umbraco.Context;
 using SEOChecker.Extensions.Umbraco.Document;

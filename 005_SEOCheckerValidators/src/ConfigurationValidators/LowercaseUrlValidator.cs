@@ -1,4 +1,4 @@
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Extensions.Umbraco.Context;
 using SEOChecker.Extensions.Umbraco.Document;

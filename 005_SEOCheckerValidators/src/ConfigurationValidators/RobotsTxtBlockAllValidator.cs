@@ -1,4 +1,4 @@
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Core.Parsers.Robots;
 using SEOChecker.Core.Parsers.Robots.Model;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Core.Parsers.Robots;
 using SEOChecker.Extensions.Umbraco.Context;

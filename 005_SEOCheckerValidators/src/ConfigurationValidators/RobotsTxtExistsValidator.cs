@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Extensions.Umbraco.Context;
 using SEOChecker.Extensions.Validation;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Extensions.Umbraco.Context;
 using SEOChecker.Extensions.Validation;

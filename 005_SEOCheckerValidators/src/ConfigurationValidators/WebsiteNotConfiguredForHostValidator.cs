@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Core.Providers;
 using SEOChecker.Extensions.Umbraco.Context;

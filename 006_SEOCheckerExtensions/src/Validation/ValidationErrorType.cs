@@ -6,9 +6,13 @@ namespace SEOChecker.Extensions.Validation
     public enum ValidationErrorType
     {
         /// <summary>
-        /// Error and Warning are the only two levels.
+        /// Error and Warning are the levels the issue lists show. The older levels are stored as
+        /// one of them: High as Error, Normal and Suggestion as Warning.
         /// </summary>
         Error,
-        Warning
+        Warning,
+        High,
+        Normal,
+        Suggestion
     }
 }

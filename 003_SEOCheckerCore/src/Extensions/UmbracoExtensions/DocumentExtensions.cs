@@ -24,7 +24,7 @@ namespace SEOChecker.Core.Extensions.UmbracoExtensions
             {
                 return DocumentState.Published;
             }
-            else if (doc.Published && !doc.HasUnpublishedParents())
+            else if (doc.Published && doc.HasUnpublishedParents())
             {
                 return DocumentState.Unpublished;
             }
@@ -53,7 +53,7 @@ namespace SEOChecker.Core.Extensions.UmbracoExtensions
         {
             var path = document.Path;
             var parents = UmbracoUrlHelper.GetPublishStateOfPath(path);
-            return parents.Any(c => c.IsPublished);
+            return parents.Any(c => !c.IsPublished);
         }
 
         /// <summary>

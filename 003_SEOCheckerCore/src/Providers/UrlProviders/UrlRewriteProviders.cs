@@ -75,7 +75,7 @@ namespace SEOChecker.Core.Providers.UrlProviders
                     lock (_lock)
                     {
                         _providers = new List<UrlRewriteProviderBase>();
-                        var foundProviders = TypeFinder.FindClassesOfType<UrlRewriteProviderBase>();
+                        var foundProviders = global::Umbraco.Core.Composing.TypeFinder.FindClassesOfType<UrlRewriteProviderBase>();
                         foreach (var providerType in foundProviders)
                             _providers.Add(System.Activator.CreateInstance(providerType) as UrlRewriteProviderBase);
 

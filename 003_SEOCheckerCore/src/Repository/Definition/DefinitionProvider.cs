@@ -33,7 +33,7 @@ namespace SEOChecker.Core.Repository.Definition
 
             cacheItem = new List<IDefinitionRepository>();
 
-            foreach (var type in TypeFinder.FindClassesOfType<IDefinitionRepository>())
+            foreach (var type in global::Umbraco.Core.Composing.TypeFinder.FindClassesOfType<IDefinitionRepository>())
             {
                 var prov = Activator.CreateInstance(type) as IDefinitionRepository;
                 cacheItem.Add(prov);

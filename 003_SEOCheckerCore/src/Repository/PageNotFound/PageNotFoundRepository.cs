@@ -102,7 +102,7 @@ namespace SEOChecker.Core.Repository.PageNotFound
         private PageNotFoundResult Get(Uri uri, bool wildCardSearch)
         {
             var urlCleaned = UrlHelper.StripFirstAndLastSlash(uri.OriginalString);
-            PageNotFoundResult result = Caching.GetFromCache<PageNotFoundResult>(cacheKey: string.Format("SEOChecker-redirectresult-{0}", urlCleaned));
+            PageNotFoundResult result = Caching.GetFromCache<PageNotFoundResult>(cacheIdentifier: string.Format("SEOChecker-redirectresult-{0}", urlCleaned));
 
             // A cached parent entry that is not a wildcard cannot apply to a child path, so the
             // search moves one folder higher.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using SEOChecker.Core.Extensions;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Extensions.Umbraco.Context;
 

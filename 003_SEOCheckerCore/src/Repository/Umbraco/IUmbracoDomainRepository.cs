@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Umbraco.Core;
 using Umbraco.Core.Models;
 using Umbraco.Core.Models.PublishedContent;
-using Umbraco.Core.PropertyEditors.ValueConverters;
 using Umbraco.Web;
 
 namespace SEOChecker.Core.Repository.Umbraco

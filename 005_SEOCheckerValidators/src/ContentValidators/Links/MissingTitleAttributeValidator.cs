@@ -3,7 +3,6 @@ using SEOChecker.Extensions.Umbraco.Document;
 using HtmlAgilityPack;
 using SEOChecker.Extensions.Validation.PageValidation;
 using SEOChecker.Core.Extensions;
-using SEOChecker.Core.General;
 using SEOChecker.Core.Helpers;
 
 namespace SEOChecker.Validators.ContentValidators.Links

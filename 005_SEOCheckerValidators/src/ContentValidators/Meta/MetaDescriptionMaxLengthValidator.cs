@@ -1,6 +1,6 @@
 using HtmlAgilityPack;
 using SEOChecker.Core.Config;
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Extensions;
 using SEOChecker.Extensions.Umbraco.Context;
 using SEOChecker.Extensions.Umbraco.Document;

@@ -1,6 +1,6 @@
 using HtmlAgilityPack;
 using SEOChecker.Core.Config;
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Extensions;
 using SEOChecker.Core.Umbraco.Parser;
 using SEOChecker.Extensions.Umbraco.Context;

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Text;
 using HtmlAgilityPack;
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Extensions;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Extensions.Umbraco.Context;

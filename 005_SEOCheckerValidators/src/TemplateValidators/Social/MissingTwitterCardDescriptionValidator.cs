@@ -1,5 +1,5 @@
 using HtmlAgilityPack;
-using SEOChecker.Core.Constants;
+using static SEOChecker.Core.Constants;
 using SEOChecker.Core.Extensions;
 using SEOChecker.Extensions.Umbraco.Context;
 using SEOChecker.Extensions.Umbraco.Document;

@@ -7,6 +7,8 @@ namespace SEOChecker.Extensions.Umbraco.Document
     {
         Published,
         Unpublished,
-        HasPendingChanges
+        HasPendingChanges,
+        Draft,
+        RootNode
     }
 }

@@ -29,9 +29,17 @@ namespace SEOChecker.Extensions.Validation.ConfigurationValidation
         public string ErrorDescription { get; set; }
 
         /// <summary>
-        /// Type of the error/warning
+        /// Type of the error/warning. Reads as Error or Warning: High as Error, Normal and
+        /// Suggestion as Warning.
         /// </summary>
-        public ValidationErrorType ErrorType { get; set; }
+        public ValidationErrorType ErrorType
+        {
+            get => _errorType == ValidationErrorType.High ? ValidationErrorType.Error
+                : _errorType > ValidationErrorType.High ? ValidationErrorType.Warning : _errorType;
+            set => _errorType = value;
+        }
+
+        private ValidationErrorType _errorType;
         /// <summary>
         /// Category of the error, as on ValidationError.
         /// </summary>

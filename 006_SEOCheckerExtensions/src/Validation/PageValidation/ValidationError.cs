@@ -36,9 +36,18 @@ namespace SEOChecker.Extensions.Validation.PageValidation
         public string ErrorDescription { get; set; }
 
         /// <summary>
-        /// Type of the error/warning
+        /// Type of the error/warning. Reads as Error or Warning: High as Error, Normal and
+        /// Suggestion as Warning, and a ValidationType of Warning makes it a Warning.
         /// </summary>
-        public ValidationErrorType ErrorType { get; set; }
+        public ValidationErrorType ErrorType
+        {
+            get => _validationType == ValidationType.Warning ? ValidationErrorType.Warning
+                : _errorType == ValidationErrorType.High ? ValidationErrorType.Error
+                : _errorType > ValidationErrorType.High ? ValidationErrorType.Warning : _errorType;
+            set => _errorType = value;
+        }
+
+        private ValidationErrorType _errorType;
 
         /// <summary>
         /// Category/Tab of the error.
@@ -58,9 +67,16 @@ namespace SEOChecker.Extensions.Validation.PageValidation
         public bool GlobalError { get; set; }
 
         /// <summary>
-        /// Type of the error. The error can belong to the content or to the template
+        /// Type of the error. The error can belong to the content or to the template; the older
+        /// Error and Warning read as Content.
         /// </summary>
-        public ValidationType ValidationType { get; set; }
+        public ValidationType ValidationType
+        {
+            get => _validationType == ValidationType.Template ? ValidationType.Template : ValidationType.Content;
+            set => _validationType = value;
+        }
+
+        private ValidationType _validationType;
 
         /// <summary>
         /// Property responsible for the error

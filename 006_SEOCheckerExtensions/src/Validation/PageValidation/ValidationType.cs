@@ -6,6 +6,12 @@ namespace SEOChecker.Extensions.Validation.PageValidation
     public enum ValidationType
     {
         Content,
-        Template
+        Template,
+        /// <summary>
+        /// Older validators give their severity here: stored as a content issue with ErrorType
+        /// Error or Warning.
+        /// </summary>
+        Error,
+        Warning
     }
 }

@@ -1,0 +1,27 @@
+// Stand-in for the Umbraco 8 host: the HttpApplication a site's Global.asax inherits.
+using System;
+using System.Web;
+
+namespace Umbraco.Core
+{
+    public abstract class UmbracoApplicationBase : HttpApplication
+    {
+        /// <summary>Raised for each HttpApplication instance once it is initialised; the sender is the application.</summary>
+        public static event EventHandler ApplicationInit;
+
+        public override void Init()
+        {
+            base.Init();
+            ApplicationInit?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
+
+namespace Umbraco.Web
+{
+    public class UmbracoApplication : Umbraco.Core.UmbracoApplicationBase
+    {
+        /// <summary>Unloads the application domain, so the next request starts the site again.</summary>
+        public static void Restart() => HttpRuntime.UnloadAppDomain();
+    }
+}
