@@ -149,8 +149,8 @@ namespace SEOChecker.Events
 
                     if (node != null)
                     {
-                        // record change in history
-                        ProcessDocumentAndChildren(node);
+                        // record change in history: a move changes the URL whatever the name
+                        ProcessDocumentAndChildren(node, true);
                     }
 
                 }

@@ -12,6 +12,10 @@ namespace SEOChecker.Tests.Support
     /// </summary>
     public static class TestSite
     {
+        public static void Use()
+        {
+        }
+
         public static readonly string Root;
 
         static TestSite()
@@ -23,9 +27,24 @@ namespace SEOChecker.Tests.Support
         {
             var root = Path.Combine(Path.GetTempPath(), "seochecker-tests-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(root);
+            KeepTestConfiguration();
             AppDomain.CurrentDomain.SetData(".appPath", root);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             return root;
+        }
+
+        /// <summary>
+        /// Under Mono, the first use of System.Web swaps ConfigurationManager over to a web
+        /// configuration that finds no Web.config outside a hosted site; the tests keep reading
+        /// their own App.config.
+        /// </summary>
+        private static void KeepTestConfiguration()
+        {
+            var field = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            var testConfiguration = System.Configuration.ConfigurationManager.AppSettings == null ? null : field?.GetValue(null);
+            var cache = HttpRuntime.Cache;
+            if (testConfiguration != null)
+                field.SetValue(null, testConfiguration);
         }
 
         public static string ConfigFile => IO.MapPath(Configuration.ConfigFileName);

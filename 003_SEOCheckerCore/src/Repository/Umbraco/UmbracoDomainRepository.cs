@@ -24,13 +24,13 @@ namespace SEOChecker.Core.Repository.Umbraco
             var cacheKey = string.Format("SEOChecker-RootNodeIDsArray-{0}", nodeId);
 
             var result = Helpers.Caching.GetFromCache<RootNodeInfo>(cacheKey);
-            // A lookup that finds no node is passed to AddToCache as null and is queried again on
-            // the next call.
+            // A lookup that finds no node is not cached and is queried again on the next call.
             if (result == null)
             {
                 var rootNodes = this.GetRootNodes();
                 result = rootNodes.SingleOrDefault(r => r.NodeId == nodeId);
-                Helpers.Caching.AddToCache(result, cacheKey);
+                if (result != null)
+                    Helpers.Caching.AddToCache(result, cacheKey);
             }
             return result;
         }
@@ -158,8 +158,8 @@ namespace SEOChecker.Core.Repository.Umbraco
         {
             foreach (var doc in ContextHelper.Services.ContentService.GetRootContent().OrderBy(d => d.SortOrder))
             {
-                // Content(id).Id > 0 is taken to mean the document is found in published content.
-                if (ContextHelper.UmbracoHelper.Content(doc.Id).Id > 0)
+                // Content(id) is null when the document is not in published content.
+                if (ContextHelper.UmbracoHelper.Content(doc.Id) != null)
                 {
                     return doc;
                 }

@@ -2,18 +2,17 @@ using SEOChecker.Core.Config;
 using SEOChecker.Core.Extensions;
 using SEOChecker.Core.Helpers;
 using System.Web;
-using umbraco;
-using umbraco.interfaces;
+using Umbraco.Web.Routing;
 
-namespace SEOChecker.Handlers.NotFoundHandlers
+namespace SEOChecker.Core.ContentFinder
 {
    /// <summary>
-   /// Not-found handler that serves the configured not-found page for unknown addresses, and sends
-   /// the root path to its slash-terminated form.
+   /// Last-chance content finder that serves the configured not-found page for unknown addresses,
+   /// and sends the root path to its slash-terminated form.
    /// </summary>
-   public class Inbound404Handler : INotFoundHandler
+   public class RedirectContentFinder : IContentLastChanceFinder
    {
-      public Inbound404Handler()
+      public RedirectContentFinder()
       {
       }
       /// <summary>
@@ -31,14 +30,14 @@ namespace SEOChecker.Handlers.NotFoundHandlers
 
       private int redirectIDvar = -1;
       /// <summary>
-      /// Executes the handler and returns true/false to stop or continue the chain of INotFoundHandlers (ordered bij priority asc)
+      /// Called by Umbraco when no content matches the request; true when the request gets the
+      /// configured not-found page.
       /// </summary>
-      /// <param name="url">The URL not found in Umbraco</param>
-      /// <returns>true/false to stop or continue the chain of INotFoundHandlers (ordered bij priority asc)</returns>
-      public bool Execute(string url)
+      public bool TryFindContent(PublishedRequest request)
       {
+         var url = request.Uri.AbsolutePath;
          var httpContext = HttpContext.Current;
-         var rootUrl = UrlHelper.StripSlashesAndExtension(umbraco.GlobalSettings.Path);
+         var rootUrl = UrlHelper.StripSlashesAndExtension(Configuration.UmbracoFolder);
          // Comparing after stripping slashes and extension lets "/umbraco", "/umbraco/" and
          // "/umbraco.aspx" all match the root path.
          if (UrlHelper.StripSlashesAndExtension(url).Equals(rootUrl, System.StringComparison.CurrentCultureIgnoreCase))
@@ -53,6 +52,7 @@ namespace SEOChecker.Handlers.NotFoundHandlers
             // The status is set to 404 before the config lookup, so the response stays 404 even
             // when no not-found page is configured.
             setRedirectID(0, 404, "404 Not Found");
+            request.SetIs404();
             NotFoundConfig notFoundPageConfig = httpContext.GetNotfoundPageConfig();
             if (notFoundPageConfig != null)
             {
@@ -60,9 +60,9 @@ namespace SEOChecker.Handlers.NotFoundHandlers
                // Items.Add throws if the key is already present, so this relies on Execute running
                // at most once per request.
                httpContext.Items.Add(SEOChecker.Core.Constants.HttpItems.SEONotFoundPageId, notFoundPageConfig.NodeId);
-               // Returning true stops the handler chain, using the configured node as the page to
-               // render.
-               return true;
+               // The configured node is the page to render.
+               request.PublishedContent = request.UmbracoContext.ContentCache.GetById(notFoundPageConfig.NodeId);
+               return request.HasPublishedContent;
             }
          }
          return false;
@@ -80,7 +80,7 @@ namespace SEOChecker.Handlers.NotFoundHandlers
          // never takes this branch.
          if (status == 301 && redirectIDvar > 0)
          {
-               HttpContext.Current.Response.AddHeader("location", library.NiceUrl(redirectID));
+               HttpContext.Current.Response.AddHeader("location", ContextHelper.EnsuredContext().Url(redirectID));
          }
       }
 
