@@ -27,7 +27,7 @@ namespace SEOChecker.Core.Helpers
 
         public static bool NodeExists(int nodeId)
         {
-            return ContextHelper.DataBase.ExecuteScalar<int>("SELECT COUNT(*) FROM UmbracoNode where Id = @0 ",
+            return ContextHelper.DataBase.ExecuteScalar<int>("SELECT COUNT(*) FROM umbracoNode where Id = @0 ",
                 nodeId) > 0;
         }
 

@@ -75,6 +75,8 @@ namespace Umbraco.Core.Models
         public string PropertyEditorAlias { get; set; }
         public int ContentTypeId { get; set; }
         public int SortOrder { get; set; }
+        /// <summary>The data type's storage: Integer, Decimal, Date, Nvarchar or Ntext.</summary>
+        internal string DbType { get; set; }
     }
 
     /// <summary>A property of a content item with its value (a row of umbracoPropertyData).</summary>
@@ -178,6 +180,7 @@ namespace Umbraco.Core.Models
         }
 
         internal IContentTypeComposition ContentTypeComposition { get; }
+        internal int VersionId { get; set; }
         public int Id { get; set; }
         public Guid Key { get; set; } = Guid.NewGuid();
         public string Name { get; set; }
@@ -263,6 +266,8 @@ namespace Umbraco.Core.Models
         public IEnumerable<string> CompositionAliases() => Compositions.Select(c => c.Alias);
 
         public IEnumerable<ITemplate> AllowedTemplates => Templates;
+
+        internal bool IsMediaType { get; set; }
     }
 
     public interface IDataType : IUmbracoEntity
@@ -285,6 +290,7 @@ namespace Umbraco.Core.Models
         public DateTime UpdateDate { get; set; } = DateTime.Now;
         public string EditorAlias { get; set; }
         public object Configuration { get; set; }
+        internal string DbType { get; set; }
     }
 
     public interface ITemplate

@@ -19,8 +19,19 @@ namespace Umbraco.Core
 
 namespace Umbraco.Web
 {
+    using Umbraco.Web.Composing;
+
     public class UmbracoApplication : Umbraco.Core.UmbracoApplicationBase
     {
+        /// <summary>Boots the host on the first application, then the add-on's components hook each one.</summary>
+        public override void Init()
+        {
+            UmbracoRuntime.Boot();
+            BeginRequest += (sender, e) => Current.UmbracoContext = UmbracoContextFactory.Create(new HttpContextWrapper(Context));
+            PostResolveRequestCache += (sender, e) => FrontEndRouting.Route(Context);
+            base.Init();
+        }
+
         /// <summary>Unloads the application domain, so the next request starts the site again.</summary>
         public static void Restart() => HttpRuntime.UnloadAppDomain();
     }
