@@ -1,0 +1,91 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace SEOChecker.Tests.Support
+{
+    /// <summary>
+    /// The example site, started with example/start on a free port from a copy of example/ and a
+    /// fresh database, for the tests of the jobs that answer over HTTP.
+    /// </summary>
+    public class SiteFixture : IDisposable
+    {
+        public static readonly string RepositoryRoot = FindRoot();
+
+        public SiteFixture()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            SiteDirectory = Path.Combine(Path.GetTempPath(), "seochecker-site-" + Port);
+            Run("cp", $"-a \"{Path.Combine(RepositoryRoot, "example")}\" \"{SiteDirectory}\"");
+            StartOutput = Run(Path.Combine(RepositoryRoot, "example", "start"), $"--fresh {Port} \"{SiteDirectory}\"");
+        }
+
+        public int Port { get; }
+        public string SiteDirectory { get; }
+        public string StartOutput { get; }
+        public Uri BaseUrl => new Uri($"http://localhost:{Port}/");
+
+        /// <summary>Sends a request as a browser would, without following redirects; a user name signs in to the back office.</summary>
+        public HttpResponseMessage Send(HttpMethod method, string path, string user = null, HttpContent content = null)
+        {
+            using (var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseCookies = false }) { Timeout = TimeSpan.FromMinutes(3) })
+            {
+                var request = new HttpRequestMessage(method, new Uri(BaseUrl, path)) { Content = content };
+                if (user != null)
+                    request.Headers.Add("Cookie", "UMB_UCONTEXT=" + user);
+                var response = client.SendAsync(request).Result;
+                response.Content.LoadIntoBufferAsync().Wait();
+                return response;
+            }
+        }
+
+        public HttpResponseMessage Get(string path, string user = null) => Send(HttpMethod.Get, path, user);
+
+        public HttpResponseMessage PostJson(string path, object body, string user = "admin")
+            => Send(HttpMethod.Post, path, user, new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
+
+        public static string Body(HttpResponseMessage response) => response.Content.ReadAsStringAsync().Result;
+
+        public static string Run(string file, string arguments)
+        {
+            var info = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (var process = Process.Start(info))
+            {
+                var output = process.StandardOutput.ReadToEndAsync();
+                var error = process.StandardError.ReadToEndAsync();
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                    throw new InvalidOperationException($"{file} {arguments} failed ({process.ExitCode}): {output.Result}{error.Result}");
+                return output.Result;
+            }
+        }
+
+        private static string FindRoot()
+        {
+            var directory = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (directory != null && !File.Exists(Path.Combine(directory.FullName, "SEOChecker.sln")))
+                directory = directory.Parent;
+            return directory?.FullName ?? throw new InvalidOperationException("SEOChecker.sln not found above the tests.");
+        }
+
+        public void Dispose()
+        {
+            Run(Path.Combine(RepositoryRoot, "example", "start"), $"--stop {Port}");
+            Directory.Delete(SiteDirectory, true);
+        }
+    }
+
+    [CollectionDefinition("Site")]
+    public class SiteCollection : ICollectionFixture<SiteFixture>
+    {
+    }
+}
