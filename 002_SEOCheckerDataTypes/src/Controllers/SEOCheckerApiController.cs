@@ -68,18 +68,18 @@ namespace SEOChecker.DataTypes.Controllers
         [HttpPost]
         public RedirectSavedModel SaveRedirect(RedirectModel model)
         {
-            // Domain, QueryString and RedirectUrl are read back from the new object, not from the
-            // model, and AsString turns them into strings before the existence check and save.
+            // The model has no domain or query string, so those stay empty; AsString turns the
+            // values into strings before the existence check and save.
             var redirect = new RedirectInfo(model.NotFoundId);
 
             redirect.DocumentID = model.DocumentID;
             // Makes the stored URL relative with a leading slash, so the same path given as an
             // absolute URL compares equal in Exists.
-            redirect.Url = model.Url.EnsureRelativeUrl().EnsureFirstSlash();
-            redirect.ContentType = Core.Entities.ContentTypeEnum.Html;
+            redirect.Url = model.Url.AsString().EnsureRelativeUrl().EnsureFirstSlash();
+            redirect.ContentType = Core.Entities.ContentTypeEnum.Content;
             redirect.Domain = redirect.Domain.AsString();
             redirect.QueryString = redirect.QueryString.AsString();
-            redirect.RedirectUrl = redirect.RedirectUrl.AsString();
+            redirect.RedirectUrl = model.RedirectUrl.AsString();
             
 
             var returnModel = new RedirectSavedModel

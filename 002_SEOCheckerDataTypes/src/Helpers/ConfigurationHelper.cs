@@ -33,22 +33,23 @@ namespace SEOChecker.DataTypes.Helpers
 
         /// <summary>
         /// Matches on a prefix, ignoring case, because the stored value may carry translated text
-        /// after the key. Anything else, including an empty string, maps to OnDemand.
+        /// after the key. Anything else, including an empty or missing value, maps to Never
+        /// (validated on demand).
         /// </summary>
         private static ValidationMode GetValidationMode(string validationMode)
         {
             //The prevaluevalidationmode has translated text so we cant compare excat 
-            if (validationMode.StartsWith("always", StringComparison.InvariantCultureIgnoreCase))
+            if (validationMode.AsString().StartsWith("always", StringComparison.InvariantCultureIgnoreCase))
             { 
-                return ValidationMode.Realtime;
+                return ValidationMode.Always;
             }
 
-            if (validationMode.StartsWith("aftersave", StringComparison.InvariantCultureIgnoreCase))
+            if (validationMode.AsString().StartsWith("aftersave", StringComparison.InvariantCultureIgnoreCase))
             {
                 return ValidationMode.OnSave;
             }
 
-            return ValidationMode.OnDemand;
+            return ValidationMode.Never;
         }
 
         internal static SEOCheckerSocialDataTypeConfig GetSEOCheckerSocialConfiguration(int dataTypeId)

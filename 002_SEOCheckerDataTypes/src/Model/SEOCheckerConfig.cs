@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using SEOChecker.Core.Config.Configuration;
+using static SEOChecker.Core.Config.Configuration;
 using SEOChecker.Core.Extensions;
 using SEOChecker.Licensing;
 

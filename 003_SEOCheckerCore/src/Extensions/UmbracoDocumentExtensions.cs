@@ -107,7 +107,7 @@ namespace SEOChecker.Core.Extensions
                 titleTemplate = doc.SEOConfiguration.DocumentTitleTemplate;
             }
 
-            if (!string.IsNullOrWhiteSpace(doc.SEOConfiguration.DocumentTitleTemplate))
+            if (!string.IsNullOrWhiteSpace(titleTemplate))
             {
                 return doc.ParseTitleTemplate(title, titleTemplate);
             }
@@ -134,7 +134,7 @@ namespace SEOChecker.Core.Extensions
                 titleTemplate = doc.SEOConfiguration.DocumentTitleTemplate;
             }
 
-            if (!string.IsNullOrWhiteSpace(doc.SEOConfiguration.DocumentTitleTemplate))
+            if (!string.IsNullOrWhiteSpace(titleTemplate))
             {
                 return doc.ParseTitleTemplate(title, titleTemplate);
             }

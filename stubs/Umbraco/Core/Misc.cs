@@ -136,9 +136,9 @@ namespace Umbraco.Core.IO
 
     public static class IOHelper
     {
-        /// <summary>The site's folder: the hosting environment's, else the current directory.</summary>
+        /// <summary>The site's folder: the hosting environment's, else the application's, else the current directory.</summary>
         public static string Root => HostingEnvironment.ApplicationPhysicalPath
-                                     ?? AppDomain.CurrentDomain.GetData("UmbracoSiteRoot") as string
+                                     ?? HttpRuntime.AppDomainAppPath
                                      ?? Directory.GetCurrentDirectory();
 
         public static string ResolveUrl(string virtualPath)

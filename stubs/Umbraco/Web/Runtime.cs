@@ -134,6 +134,13 @@ namespace Umbraco.Web
             }
         }
 
+        /// <summary>Drops what the host keeps in memory of the database (types and published content).</summary>
+        public static void ResetCaches()
+        {
+            TypeStore.Reset();
+            PublishedSnapshot.Reset();
+        }
+
         /// <summary>Gives the current thread an Umbraco context (outside a request; for the tests).</summary>
         public static UmbracoContext EnsureContext()
             => Current.UmbracoContext ?? (Current.UmbracoContext = UmbracoContextFactory.Create(null));

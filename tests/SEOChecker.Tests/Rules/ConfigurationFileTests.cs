@@ -22,7 +22,7 @@ namespace SEOChecker.Tests.Rules
             Assert.Equal(150, Configuration.ValidationConfig.MetaDescriptionMaxLength);
             var page = Configuration.GetDocumentTypeByAlias("PAGE");
             Assert.Equal(new[] { "title", "@nodeName" }, page.DefaultDocumentTitleProperties);
-            Assert.Equal("[seotitle] | Example", page.DocumentTitleTemplate);
+            Assert.Equal("[#@seotitle] | Example", page.DocumentTitleTemplate);
             Assert.Equal("0.8", page.XmlSitemapPrio);
             var root = Configuration.GetRootNodeById(1050);
             Assert.Equal("www.example.com", root.CanonicalDomain);
@@ -61,7 +61,7 @@ namespace SEOChecker.Tests.Rules
             Assert.Equal("User-agent: *\nDisallow: /", saved.Element("robotsTxt").Value);
             Assert.Equal("en-US", saved.Element("languages").Elements("language").Single().Attribute("isoCode").Value);
             Assert.Equal("User-agent: *\nDisallow: /", Configuration.GetRootNodeById(1050).RobotsTxt);
-            Assert.Equal("[seotitle] | Example", Configuration.GetDocumentTypeByAlias("page").DocumentTitleTemplate);
+            Assert.Equal("[#@seotitle] | Example", Configuration.GetDocumentTypeByAlias("page").DocumentTitleTemplate);
         }
     }
 }

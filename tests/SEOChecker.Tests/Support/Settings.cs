@@ -17,9 +17,9 @@ namespace SEOChecker.Tests.Support
       <documentDescriptionProperties />
       <defaultSocialImageProperties />
       <twittercardType>summary</twittercardType>
-      <openGraphTitleTemplate>[seotitle]</openGraphTitleTemplate>
-      <twittercardTitleTemplate>[seotitle]</twittercardTitleTemplate>
-      <documentTitleTemplate>[seotitle] | Example</documentTitleTemplate>
+      <openGraphTitleTemplate>[#@seotitle]</openGraphTitleTemplate>
+      <twittercardTitleTemplate>[#@seotitle]</twittercardTitleTemplate>
+      <documentTitleTemplate>[#@seotitle] | Example</documentTitleTemplate>
       <robotsTxtIndexOption>index</robotsTxtIndexOption>
       <robotsTxtFollowOption>follow</robotsTxtFollowOption>
       <xmlSitemapDisabled>False</xmlSitemapDisabled>

@@ -7,7 +7,7 @@ using SEOChecker.Core.Helpers;
 namespace SEOChecker.Tests.Support
 {
     /// <summary>
-    /// A site folder for the tests that need no web server: HttpRuntime.AppDomainAppPath points at
+    /// The site folder of the tests that need no web server: HttpRuntime.AppDomainAppPath points at
     /// it, so the add-on's paths resolve inside it.
     /// </summary>
     public static class TestSite
@@ -25,11 +25,12 @@ namespace SEOChecker.Tests.Support
 
         private static string CreateRoot()
         {
-            var root = Path.Combine(Path.GetTempPath(), "seochecker-tests-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(root);
-            KeepTestConfiguration();
+            // The folder the add-on falls back to when a request cannot map a path: bin above the
+            // tests' build output.
+            var root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             AppDomain.CurrentDomain.SetData(".appPath", root);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            KeepTestConfiguration();
             return root;
         }
 
@@ -58,11 +59,26 @@ namespace SEOChecker.Tests.Support
                 HttpRuntime.Cache.Remove((string)entry.Key);
         }
 
+        /// <summary>A request to the test site for a URL (its host and port included).</summary>
+        private class WorkerRequest : System.Web.Hosting.SimpleWorkerRequest
+        {
+            private readonly Uri _uri;
+
+            public WorkerRequest(Uri uri) : base("/", Root, uri.AbsolutePath.TrimStart('/'), uri.Query.TrimStart('?'), new StringWriter())
+            {
+                _uri = uri;
+            }
+
+            public override string GetServerName() => _uri.Host;
+            public override int GetLocalPort() => _uri.Port;
+            public override string GetKnownRequestHeader(int index)
+                => index == HeaderHost ? _uri.Authority : index == HeaderUserAgent ? "Mozilla/5.0" : base.GetKnownRequestHeader(index);
+        }
+
         /// <summary>Makes HttpContext.Current a request for the URL while the action runs.</summary>
         public static void InRequest(string url, Action action)
         {
-            var uri = new Uri(url);
-            HttpContext.Current = new HttpContext(new HttpRequest("", uri.GetLeftPart(UriPartial.Path), uri.Query.TrimStart('?')), new HttpResponse(new StringWriter()));
+            HttpContext.Current = new HttpContext(new WorkerRequest(new Uri(url)));
             try
             {
                 action();
