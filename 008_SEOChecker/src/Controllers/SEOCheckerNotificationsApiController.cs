@@ -4,16 +4,12 @@ using System.Web.Http;
 
 using Umbraco.Core;
 using Umbraco.Core.Models.Membership;
-using Umbraco.Web.Editors;
 using Umbraco.Web.Mvc;
 using Umbraco.Web.WebApi;
 
 using SEOChecker.Core.Helpers;
 using SEOChecker.Core.Providers;
-using SEOChecker.Core.Providers.Localization.Dictionary;
-using SEOChecker.Core.Repository.Consent;
 using SEOChecker.Core.Repository.NotificationsRepository;
-using SEOChecker.Extensions.Providers.Localization.Dictionary;
 using SEOChecker.Mapping.RepositoryModelMapping;
 using SEOChecker.Mapping.UIModelMapping;
 using SEOChecker.Model.Configuration;

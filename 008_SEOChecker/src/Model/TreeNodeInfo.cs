@@ -2,16 +2,11 @@ using SEOChecker.Core.Extensions;
 
 namespace SEOChecker.Model
 {
-    public enum TreeType
-    {
-        ScheduledValidation,
-        None
-    }
     public class TreeNodeInfo
     {
         /// <summary>
-        /// Empty input or an unknown prefix leaves TreeType at ScheduledValidation, the enum
-        /// default, with Nodeid 0.
+        /// Empty input or an unknown prefix leaves TreeType at UnKnown, the enum default, with
+        /// Nodeid 0.
         /// </summary>
         public TreeNodeInfo(string treeInfo)
         {

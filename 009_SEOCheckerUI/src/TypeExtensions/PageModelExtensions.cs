@@ -10,7 +10,7 @@ namespace SEOChecker.UI.TypeExtensions
 
     public static class PageModelExtensions
     {
-        public static void SetNotification(this PageModel model, string header, string description, bool error)
+        public static void SetNotification(this PageModel model, string header, string description, bool error = false)
         {
             // Sets all three fields, so an earlier error flag is overwritten.
             model.NotificationStatus.Header = header;

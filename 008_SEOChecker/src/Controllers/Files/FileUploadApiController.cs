@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Web;
 using System.Web.Http;
 using Umbraco.Core.IO;
-using Umbraco.Web.Editors;
 using Umbraco.Web.Mvc;
 using Umbraco.Web.WebApi;
 using SEOChecker.UI.Attributes;

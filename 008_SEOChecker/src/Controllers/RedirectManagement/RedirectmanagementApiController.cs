@@ -6,7 +6,6 @@ using SEOChecker.Core.Repository.Redirects;
 using SEOChecker.UI.Attributes;
 using SEOChecker.UI.Model;
 using SEOChecker.UI.TypeExtensions;
-using SEOChecker.UI.TypeExtensions.CollectionExtensions;
 
 using System;
 using System.IO;

@@ -58,7 +58,7 @@ namespace SEOChecker.Controllers.Validation
             m.IncludeChildren = task.IncludeChilderen;
             m.RootNode.Id = node.Id;
             m.RootNode.Name = node.Name;
-            m.RootNode.ContentType = ContentTypeEnum.Document;
+            m.RootNode.ContentType = ContentTypeEnum.Content;
             m.NotifyEmailAddress = task.NotificationEmailAddress;
             m.Id = id;
             m.IsTrial = ProductLicense.Instance.IsTrial();
@@ -91,7 +91,7 @@ namespace SEOChecker.Controllers.Validation
             m.RootNode.Id = node.Id;
             m.IsTrial = ProductLicense.Instance.IsTrial();
             m.RootNode.Name = node.Name;
-            m.RootNode.ContentType = ContentTypeEnum.Document;
+            m.RootNode.ContentType = ContentTypeEnum.Content;
             m.NotifyEmailAddress = UmbracoUserHelper.GetBackOfficeUser().Email;
             m.Time = new Model.Fields.TimeSelectorModel
             {

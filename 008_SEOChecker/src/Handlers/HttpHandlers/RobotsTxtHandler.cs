@@ -6,10 +6,7 @@ using SEOChecker.Core.Entities;
 using SEOChecker.Core.Exceptions;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Core.Models;
-using SEOChecker.Core.Repository.FormFields;
-using SEOChecker.Core.Repository.Robots;
 using SEOChecker.Core.Repository.Umbraco;
-using SEOChecker.Core.SERPIndexerService;
 using SEOChecker.Core.Extensions;
 
 namespace SEOChecker.Handlers.HttpHandlers

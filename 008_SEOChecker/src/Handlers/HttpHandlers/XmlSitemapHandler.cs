@@ -6,12 +6,9 @@ using SEOChecker.Core.Entities;
 using SEOChecker.Core.Exceptions;
 using SEOChecker.Core.Helpers;
 using SEOChecker.Core.Models;
-using SEOChecker.Core.Repository.FormFields;
-using SEOChecker.Core.Repository.XmlSitemap;
 using SEOChecker.Core.Repository.Umbraco;
 using SEOChecker.Core.Extensions;
 using SEOChecker.Core.Repository.Queue;
-using SEOChecker.Core.Repository.Robots;
 
 namespace SEOChecker.Handlers.HttpHandlers
 {

@@ -42,7 +42,7 @@ namespace SEOChecker.Model.Validation
                     DocumentId = item.DocumentId,
                     DocumentName = item.DocumentName,
                     QueueDateDateTime = item.QueuedDateTime.ToString(),
-                    Url = NiceUrlHelper.NiceUrl(item.DocumentId)
+                    Url = NiceUrlHelper.NiceUrl(item.DocumentId, Core.Entities.ContentTypeEnum.Content)
                 });
         }
 

@@ -5,7 +5,7 @@ using SEOChecker.Core.Helpers;
 
 namespace SEOChecker.UI.Attributes.ValidationAttributes
 {
-    public class LocalizeRegularExpressionAttribute : RegularExpressionAttribute, IClientValidatable
+    public partial class LocalizeRegularExpressionAttribute : RegularExpressionAttribute, IClientValidatable
     {
         /// <summary>
         /// Both parts are localized at construction, so the message is fixed in the language active

@@ -13,7 +13,6 @@ using System.Web.Http;
 using Umbraco.Web.Mvc;
 using Umbraco.Web.WebApi;
 using SEOChecker.UI.Model;
-using SEOChecker.UI.TypeExtensions.CollectionExtensions;
 
 namespace SEOChecker.Controllers.Dialogs.ValidationIssues
 {
