@@ -176,8 +176,8 @@ INSERT INTO umbracoAccess (id, nodeId, loginNodeId, noAccessNodeId) VALUES
   ('b1d4b25c-8a37-4e3e-9a8b-5a2a5e6e1055', 1055, 1056, 1056);
 
 INSERT INTO umbracoUser (id, userName, userLogin, userEmail, userDisabled) VALUES
-  (1, 'Administrator', 'admin', 'admin@localhost', 0),
-  (2, 'Editor', 'editor', 'editor@localhost', 0);
+  (1, 'Administrator', 'admin', 'admin@localhost.localdomain', 0),
+  (2, 'Editor', 'editor', 'editor@localhost.localdomain', 0);
 
 INSERT INTO umbracoUserGroup (id, userGroupAlias, userGroupName) VALUES
   (1, 'admin', 'Administrators'),

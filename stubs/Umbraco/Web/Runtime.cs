@@ -151,6 +151,14 @@ namespace Umbraco.Web
             config.Routes.MapHttpRoute("umbraco-api", "umbraco/{area}/{controller}/{action}/{id}", new { id = RouteParameter.Optional });
             config.Services.Replace(typeof(IHttpControllerSelector), new PluginControllerSelector(config));
             config.Formatters.Remove(config.Formatters.XmlFormatter);
+            config.Services.Add(typeof(System.Web.Http.ExceptionHandling.IExceptionLogger), new UnhandledExceptionLogger());
+        }
+
+        /// <summary>Writes the exceptions of the API controllers to the host's log.</summary>
+        private class UnhandledExceptionLogger : System.Web.Http.ExceptionHandling.ExceptionLogger
+        {
+            public override void Log(System.Web.Http.ExceptionHandling.ExceptionLoggerContext context)
+                => Current.Logger.Error(typeof(UmbracoRuntime), "Unhandled exception in " + context.Request.RequestUri, context.Exception);
         }
     }
 

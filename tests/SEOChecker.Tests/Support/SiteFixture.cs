@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -54,6 +55,14 @@ namespace SEOChecker.Tests.Support
             => Send(HttpMethod.Post, path, user, new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
 
         public static string Body(HttpResponseMessage response) => response.Content.ReadAsStringAsync().Result;
+
+        /// <summary>Sets a field of a back-office page model, in its tab, as the screen does.</summary>
+        public static Newtonsoft.Json.Linq.JObject SetField(Newtonsoft.Json.Linq.JObject model, string alias, Newtonsoft.Json.Linq.JToken value)
+        {
+            foreach (var property in model["tabs"].SelectMany(t => t["properties"]).Where(p => (string)p["alias"] == alias))
+                property["value"] = value;
+            return model;
+        }
 
         public static string Run(string file, string arguments)
         {
