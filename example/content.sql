@@ -28,6 +28,7 @@ INSERT INTO umbracoNode (id, uniqueId, parentId, level, path, sortOrder, trashed
   (1055, 'fbb0753e-1e28-58ca-a671-0342ff279103', 1050, 2, '-1,1050,1055', 4, 0, 'Members Only', 'c66ba18e-eaf3-4cff-8a22-41b16d66a972', '2026-01-05 10:00:00'),
   (1056, 'f361d780-6975-55be-b23b-614578216d97', 1050, 2, '-1,1050,1056', 5, 0, 'Page Not Found', 'c66ba18e-eaf3-4cff-8a22-41b16d66a972', '2026-01-05 10:00:00'),
   (1057, '613ffc9f-b595-54f3-89ea-48c2f9d02fd9', 1050, 2, '-1,1050,1057', 6, 0, 'Draft Page', 'c66ba18e-eaf3-4cff-8a22-41b16d66a972', '2026-01-05 10:00:00'),
+  (1058, 'a3f1c7de-2b53-5e0c-9d41-6f2b8e7c1058', 1050, 2, '-1,1050,1058', 7, 0, 'Not In Sitemap', 'c66ba18e-eaf3-4cff-8a22-41b16d66a972', '2026-01-05 10:00:00'),
   (1060, 'b8ec1304-aa50-55c0-893e-32192c1d2128', -1, 1, '-1,1060', 0, 0, 'Images', 'b796f64c-1f99-4ffb-b886-4bf4bc011a9c', '2026-01-05 10:00:00'),
   (1061, 'b1e83d03-a2ff-5f21-94bf-030594739e26', 1060, 2, '-1,1060,1061', 0, 0, 'Photo', 'b796f64c-1f99-4ffb-b886-4bf4bc011a9c', '2026-01-05 10:00:00');
 
@@ -98,6 +99,7 @@ INSERT INTO umbracoContent (nodeId, contentTypeId) VALUES
   (1055, 1031),
   (1056, 1032),
   (1057, 1031),
+  (1058, 1031),
   (1060, 1041),
   (1061, 1040);
 
@@ -110,6 +112,7 @@ INSERT INTO umbracoContentVersion (id, nodeId, versionDate, userId, current, tex
   (1055, 1055, '2026-01-05 10:00:00', -1, 1, 'Members Only'),
   (1056, 1056, '2026-01-05 10:00:00', -1, 1, 'Page Not Found'),
   (1057, 1057, '2026-01-05 10:00:00', -1, 1, 'Draft Page'),
+  (1058, 1058, '2026-01-05 10:00:00', -1, 1, 'Not In Sitemap'),
   (1060, 1060, '2026-01-05 10:00:00', -1, 1, 'Images'),
   (1061, 1061, '2026-01-05 10:00:00', -1, 1, 'Photo');
 
@@ -121,7 +124,8 @@ INSERT INTO umbracoDocument (nodeId, published, edited) VALUES
   (1054, 1, 0),
   (1055, 1, 0),
   (1056, 1, 0),
-  (1057, 0, 0);
+  (1057, 0, 0),
+  (1058, 1, 0);
 
 INSERT INTO umbracoDocumentVersion (id, templateId, published) VALUES
   (1050, 1001, 1),
@@ -131,7 +135,8 @@ INSERT INTO umbracoDocumentVersion (id, templateId, published) VALUES
   (1054, 1002, 1),
   (1055, 1002, 1),
   (1056, 1002, 1),
-  (1057, 1002, 0);
+  (1057, 1002, 0),
+  (1058, 1002, 1);
 
 INSERT INTO umbracoPropertyData (versionId, propertyTypeId, languageId, segment, intValue, decimalValue, varcharValue, textValue) VALUES
   (1050, 1100, NULL, NULL, NULL, NULL, 'Welcome', NULL),
@@ -153,17 +158,20 @@ INSERT INTO umbracoPropertyData (versionId, propertyTypeId, languageId, segment,
   (1053, 1111, NULL, NULL, NULL, NULL, NULL, '<h1>Broken links</h1><p><a href="/does-not-exist/" title="Gone">This link is broken</a>.</p><p><img src="/media/1061/photo.png" /></p>'),
   (1054, 1109, NULL, NULL, NULL, NULL, 'Hidden', NULL),
   (1054, 1111, NULL, NULL, NULL, NULL, NULL, '<h1>Hidden</h1>'),
-  (1054, 1117, NULL, 1, NULL, NULL, NULL, NULL),
+  (1054, 1117, NULL, NULL, 1, NULL, NULL, NULL),
   (1055, 1109, NULL, NULL, NULL, NULL, 'Members only', NULL),
   (1055, 1111, NULL, NULL, NULL, NULL, NULL, '<h1>Members only</h1>'),
   (1056, 1120, NULL, NULL, NULL, NULL, 'Page not found', NULL),
   (1056, 1121, NULL, NULL, NULL, NULL, NULL, '<h1>Page not found</h1><p>Sorry, this page does not exist.</p>'),
   (1057, 1109, NULL, NULL, NULL, NULL, 'Draft', NULL),
   (1057, 1111, NULL, NULL, NULL, NULL, NULL, '<h1>Draft</h1>'),
+  (1058, 1109, NULL, NULL, NULL, NULL, 'Not in the sitemap', NULL),
+  (1058, 1111, NULL, NULL, NULL, NULL, NULL, '<h1>Not in the sitemap</h1>'),
+  (1058, 1119, NULL, NULL, 1, NULL, NULL, NULL),
   (1061, 1122, NULL, NULL, NULL, NULL, NULL, '{"src": "/media/1061/photo.png", "crops": []}'),
-  (1061, 1123, NULL, 1200, NULL, NULL, NULL, NULL),
-  (1061, 1124, NULL, 630, NULL, NULL, NULL, NULL),
-  (1061, 1125, NULL, 2048, NULL, NULL, NULL, NULL),
+  (1061, 1123, NULL, NULL, 1200, NULL, NULL, NULL),
+  (1061, 1124, NULL, NULL, 630, NULL, NULL, NULL),
+  (1061, 1125, NULL, NULL, 2048, NULL, NULL, NULL),
   (1061, 1126, NULL, NULL, NULL, NULL, 'png', NULL);
 
 INSERT INTO umbracoLanguage (id, languageISOCode, languageCultureName, isDefaultVariantLang) VALUES

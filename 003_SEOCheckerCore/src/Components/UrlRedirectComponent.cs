@@ -82,9 +82,10 @@ namespace SEOChecker.Core.Components
                             //determine the content type of the requested path
                             var contentType = NotFoundHelper.GetContentType(absolutePath);
 
-                            // Only media paths outside reserved folders are tracked, and the
-                            // checker's own crawler is skipped so its requests are not counted.
-                            if (!IO.IsReservedPath(absolutePath) && (contentType == ContentTypeEnum.Media) && !UmbracoUrlHelper.IsSeoCheckerBot(context.Request.UserAgent))
+                            // Only content and media paths outside reserved folders are tracked,
+                            // and the checker's own crawler is skipped so its requests are not
+                            // counted.
+                            if (!IO.IsReservedPath(absolutePath) && NotFoundHelper.CanRedirect(contentType) && !UmbracoUrlHelper.IsSeoCheckerBot(context.Request.UserAgent))
                             {
                                 var pageNotFoundResult = SingleTon<PageNotFoundRepository>.Instance.Get(contentRequest);
 
@@ -113,8 +114,10 @@ namespace SEOChecker.Core.Components
 
                                         // RedirectPermanent ends the response by aborting the
                                         // thread, which the ThreadAbortException handler below
-                                        // expects.
+                                        // expects. Where the runtime does not abort in EndRequest
+                                        // (Mono), returning keeps the redirect as the answer.
                                         context.Response.RedirectPermanent(redirectLocation);
+                                        return;
                                     }
                                 }
                             }

@@ -32,7 +32,11 @@ namespace Umbraco.Web
             base.Init();
         }
 
-        /// <summary>Unloads the application domain, so the next request starts the site again.</summary>
-        public static void Restart() => HttpRuntime.UnloadAppDomain();
+        /// <summary>
+        /// Restarts the application: the server process ends once the current response is sent,
+        /// and example/start's loop starts it again (unloading the application domain is not
+        /// reliable under Mono).
+        /// </summary>
+        public static void Restart() => System.Threading.Tasks.Task.Delay(1000).ContinueWith(_ => Environment.Exit(0));
     }
 }

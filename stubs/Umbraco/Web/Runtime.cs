@@ -224,6 +224,15 @@ namespace Umbraco.Web
             if (RouteTable.Routes.GetRouteData(http) != null || File.Exists(context.Request.PhysicalPath) || Directory.Exists(context.Request.PhysicalPath) && context.Request.Path != "/")
                 return;
 
+            // Only extensionless and .aspx paths can be pages; a missing file is a plain 404.
+            var extension = VirtualPathUtility.GetExtension(context.Request.Path);
+            if (!string.IsNullOrEmpty(extension) && !extension.Equals(".aspx", StringComparison.OrdinalIgnoreCase))
+            {
+                context.Response.StatusCode = 404;
+                context.RemapHandler(new NotFoundHandler());
+                return;
+            }
+
             var umbracoContext = Current.UmbracoContext ?? (Current.UmbracoContext = UmbracoContextFactory.Create(http));
             var request = new PublishedRequest(umbracoContext, context.Request.Url);
             umbracoContext.PublishedRequest = request;

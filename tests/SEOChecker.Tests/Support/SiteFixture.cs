@@ -25,7 +25,7 @@ namespace SEOChecker.Tests.Support
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            SiteDirectory = Path.Combine(Path.GetTempPath(), "seochecker-site-" + Port);
+            SiteDirectory = Path.Combine(Path.GetTempPath(), "seochecker-example-" + Port);
             Run("cp", $"-a \"{Path.Combine(RepositoryRoot, "example")}\" \"{SiteDirectory}\"");
             StartOutput = Run(Path.Combine(RepositoryRoot, "example", "start"), $"--fresh {Port} \"{SiteDirectory}\"");
         }
@@ -36,13 +36,15 @@ namespace SEOChecker.Tests.Support
         public Uri BaseUrl => new Uri($"http://localhost:{Port}/");
 
         /// <summary>Sends a request as a browser would, without following redirects; a user name signs in to the back office.</summary>
-        public HttpResponseMessage Send(HttpMethod method, string path, string user = null, HttpContent content = null)
+        public HttpResponseMessage Send(HttpMethod method, string path, string user = null, HttpContent content = null, string cookie = null, string host = null)
         {
             using (var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseCookies = false }) { Timeout = TimeSpan.FromMinutes(3) })
             {
                 var request = new HttpRequestMessage(method, new Uri(BaseUrl, path)) { Content = content };
-                if (user != null)
-                    request.Headers.Add("Cookie", "UMB_UCONTEXT=" + user);
+                if (user != null || cookie != null)
+                    request.Headers.Add("Cookie", user != null ? "UMB_UCONTEXT=" + user : cookie);
+                if (host != null)
+                    request.Headers.Host = host;
                 var response = client.SendAsync(request).Result;
                 response.Content.LoadIntoBufferAsync().Wait();
                 return response;
@@ -50,6 +52,18 @@ namespace SEOChecker.Tests.Support
         }
 
         public HttpResponseMessage Get(string path, string user = null) => Send(HttpMethod.Get, path, user);
+
+        /// <summary>How often the site's application has started (its log says so each time).</summary>
+        public int Starts => File.ReadAllLines(Path.Combine(SiteDirectory, "App_Data", "Logs", "UmbracoTraceLog.txt")).Count(l => l.Contains("Booted:"));
+
+        /// <summary>Sends requests until the application has started again after a save that restarts it.</summary>
+        public void WaitForRestart(int startsBefore)
+        {
+            for (var i = 0; i < 120 && (Get("/").StatusCode != HttpStatusCode.OK || Starts <= startsBefore); i++)
+                System.Threading.Thread.Sleep(500);
+            if (Starts <= startsBefore)
+                throw new InvalidOperationException("The site did not restart.");
+        }
 
         public HttpResponseMessage PostJson(string path, object body, string user = "admin")
             => Send(HttpMethod.Post, path, user, new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));

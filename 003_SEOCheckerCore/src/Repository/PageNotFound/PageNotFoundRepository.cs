@@ -36,12 +36,12 @@ namespace SEOChecker.Core.Repository.PageNotFound
         }
 
         /// <summary>
-        /// The redirect argument is not passed on; this overload always stores an empty redirect
-        /// URL and a non-wildcard row.
+        /// Stores a non-wildcard row, with domain and query string storage taken from the redirect
+        /// configuration.
         /// </summary>
         public void Insert(Uri uri, Uri referer, int documentId, string redirect, bool isNotFound, ContentTypeEnum contentType)
         {
-            Insert(uri, referer, documentId, string.Empty, isNotFound, contentType, RedirectConfig.StoreDomain, false, RedirectConfig.StoreQueryString);
+            Insert(uri, referer, documentId, redirect, isNotFound, contentType, RedirectConfig.StoreDomain, false, RedirectConfig.StoreQueryString);
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace SEOChecker.Core.Repository.PageNotFound
         public void Insert(Uri uri, Uri referer, int documentId, string redirect, bool isNotFound, ContentTypeEnum contentType, bool storeDomain, bool wildCard, bool storeQueryString)
         {
             var url = UrlHelper.StripFirstAndLastSlash(uri.AbsolutePath);
-            var domain = storeDomain ? uri.Host : string.Empty;
+            var domain = storeDomain ? uri.GetHostAndPort() : string.Empty;
             var queryString = storeQueryString ? UrlHelper.FormatQueryString(uri.Query) : string.Empty;
             // Requests coming from the back office or without a referer leave the referer column
             // empty.

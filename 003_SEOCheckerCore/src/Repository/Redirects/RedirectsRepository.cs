@@ -196,6 +196,10 @@ namespace SEOChecker.Core.Repository.Redirects
                 redirectInfo.LastTimeAccessed = DateTime.Now;
             }
 
+            // No domain or query string is stored as empty, as the lookups compare them.
+            redirectInfo.Domain = redirectInfo.Domain.AsString();
+            redirectInfo.QueryString = redirectInfo.QueryString.AsString();
+
             // Runs last so the encoded Url is the trimmed relative form. EncodeUrl skips itself
             // after the first call, so calling Save, Exists and GetNotFoundId on the same object
             // does not encode twice.

@@ -19,8 +19,8 @@ namespace SEOChecker.Core.Repository.Umbraco
             return new global::SEOChecker.Core.Umbraco.DocumentWrappers.UmbracoDocument(ContextHelper.Services.ContentService.GetById(id),context,culture,segment);
         }
         /// <summary>
-        /// Queue entries and non-ignored validation issues are always removed; 404 and robots rows
-        /// go only on permanent delete, so they come back after a restore.
+        /// Queue entries and non-ignored validation issues are always removed; 404 rows go only on
+        /// permanent delete, so they come back after a restore.
         /// </summary>
         public void DeleteReferences(int rootId, bool permanentDelete)
         {
@@ -29,7 +29,6 @@ namespace SEOChecker.Core.Repository.Umbraco
                 if (permanentDelete)
                 {
                     ContextHelper.DataBase.Execute(@"DELETE FROM SEOChecker_PageNotFound  WHERE DocumentID = @0", item.Id);
-                    ContextHelper.DataBase.Execute(@"DELETE FROM SEOChecker_Robots  WHERE nodeId = @0", item.Id);
                 }
 
                 ContextHelper.DataBase.Execute(@"DELETE FROM SEOChecker_Queue  WHERE DocumentID = @0", item.Id);
@@ -39,9 +38,8 @@ namespace SEOChecker.Core.Repository.Umbraco
 
         private IEnumerable<UmbracoNode> GetRootAndChildren(int documentid)
         {
-            // The pattern "%,id%" also matches paths whose ids start with these digits, for
-            // example 12 also matches 123.
-            var items = ContextHelper.DataBase.Fetch<UmbracoNode>(@" SELECT DISTINCT id, text as Name FROM umbracoNode WHERE (path LIKE  @0 ) ", string.Format("%,{0}%", documentid)).Distinct().ToList();                      
+            // The id must be a whole element of the path: the item itself or one of its ancestors.
+            var items = ContextHelper.DataBase.Fetch<UmbracoNode>(@" SELECT DISTINCT id, text as Name FROM umbracoNode WHERE (path LIKE  @0 OR path LIKE @1 ) ", string.Format("%,{0}", documentid), string.Format("%,{0},%", documentid)).Distinct().ToList();
             return items;
         }
 

@@ -83,6 +83,8 @@ namespace Umbraco.Core.Services.Implement
         /// <summary>Moves the page; Moved is raised while the published cache still has its old URL.</summary>
         public void Move(IContent content, int parentId, int userId = -1)
         {
+            // The published cache holds the page where it was until the move is done.
+            _ = PublishedSnapshot.Current;
             var originalPath = ContentStore.Move((ContentBase)content, parentId, false);
             Moved?.Invoke(this, new MoveEventArgs<IContent>(new MoveEventInfo<IContent>(content, originalPath, parentId)));
             PublishedSnapshot.Reset();
@@ -95,13 +97,12 @@ namespace Umbraco.Core.Services.Implement
             Trashed?.Invoke(this, new MoveEventArgs<IContent>(new MoveEventInfo<IContent>(content, originalPath, -20)));
         }
 
-        /// <summary>Deletes the page and its descendants.</summary>
+        /// <summary>Deletes the page and its descendants; Deleted is raised before the removal is committed.</summary>
         public void Delete(IContent content, int userId = -1)
         {
             var items = Load("(n.id = @1 OR n.path LIKE @2)", content.Id, content.Path + ",%").OrderByDescending(c => c.Level).ToList();
-            ContentStore.Delete(items.Cast<ContentBase>());
+            ContentStore.Delete(items.Cast<ContentBase>(), () => Deleted?.Invoke(this, new DeleteEventArgs<IContent>(items)));
             PublishedSnapshot.Reset();
-            Deleted?.Invoke(this, new DeleteEventArgs<IContent>(items));
         }
     }
 
@@ -143,9 +144,8 @@ namespace Umbraco.Core.Services.Implement
         public void Delete(IMedia media, int userId = -1)
         {
             var items = Load("(n.id = @1 OR n.path LIKE @2)", media.Id, media.Path + ",%").OrderByDescending(c => c.Level).ToList();
-            ContentStore.Delete(items.Cast<ContentBase>());
+            ContentStore.Delete(items.Cast<ContentBase>(), () => Deleted?.Invoke(this, new DeleteEventArgs<IMedia>(items)));
             PublishedSnapshot.Reset();
-            Deleted?.Invoke(this, new DeleteEventArgs<IMedia>(items));
         }
     }
 }

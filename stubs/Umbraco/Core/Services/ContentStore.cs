@@ -192,8 +192,8 @@ namespace Umbraco.Core.Services.Implement
             }
         }
 
-        /// <summary>Removes the items' rows.</summary>
-        public static void Delete(IEnumerable<ContentBase> items)
+        /// <summary>Removes the items' rows; deleted runs last, before the removal is committed.</summary>
+        public static void Delete(IEnumerable<ContentBase> items, Action deleted)
         {
             using (var db = UmbracoDatabase.Create())
             {
@@ -209,6 +209,7 @@ namespace Umbraco.Core.Services.Implement
                     db.Execute("DELETE FROM umbracoDomain WHERE domainRootStructureID = @0", item.Id);
                     db.Execute("DELETE FROM umbracoNode WHERE id = @0", item.Id);
                 }
+                deleted();
                 db.CompleteTransaction();
             }
         }
