@@ -26,7 +26,7 @@ namespace SEOChecker.Validators.ConfigurationValidators
         public void Parse(List<ConfigurationValidationError> result, IContextInfo contextInfo)
         {
             // Takes create date, not update date, of the most recent published document.
-            var query = @"SELECT TOP 1 createDate FROM umbracoNode INNER JOIN umbracoDocument ON umbracoNode.Id = umbracoDocument.NodeId AND umbracoDocument.published = 1 order by createDate desc";
+            var query = @"SELECT MAX(createDate) FROM umbracoNode INNER JOIN umbracoDocument ON umbracoNode.Id = umbracoDocument.NodeId AND umbracoDocument.published = 1";
             // With no published rows the scalar falls back to DateTime's default, which is older
             // than any threshold and so produces the warning.
             var createDate = ContextHelper.DataBase.ExecuteScalar<DateTime>(query);

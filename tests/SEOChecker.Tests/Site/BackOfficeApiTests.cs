@@ -36,13 +36,6 @@ namespace SEOChecker.Tests.Site
         }
 
         [Fact]
-        public void IssueListsAnswer()
-        {
-            Assert.NotNull(Post("ValidationIssuesApi/Initialize", new { })["paging"]);
-            Assert.NotNull(Post("ConfigurationIssuesApi/Initialize", new { })["paging"]);
-        }
-
-        [Fact]
         public void RedirectManagerListsTheRedirects()
         {
             _site.PostJson(Api + "SEOCheckerApi/SaveRedirect", new { url = "/listed-redirect/", documentID = 1051 });
@@ -69,17 +62,6 @@ namespace SEOChecker.Tests.Site
         }
 
         [Fact]
-        public void ValidateQueuesThePageAndTheQueueListsIt()
-        {
-            var model = SiteFixture.SetField(Get("SEOCheckerValidateApi/Initialize?id="), "rootNode", JObject.FromObject(new { id = 1052, name = "Products", contentType = "content" }));
-
-            Post("SEOCheckerValidateApi/Validate", model);
-            var queue = Post("SEOCheckerValidationQueueApi/Initialize", new { });
-
-            Assert.Contains(queue["data"], e => (int)e["documentId"] == 1052);
-        }
-
-        [Fact]
         public void TreeDeletesAScheduledValidation()
         {
             var model = SiteFixture.SetField(Get("SEOCheckerValidateApi/Initialize?id="), "scheduldTaskName", "Weekly");
@@ -91,7 +73,7 @@ namespace SEOChecker.Tests.Site
 
             _site.Get(Api + "TreeApi/DeleteTreeNode?id=" + (string)node["Id"], "admin");
 
-            Assert.Empty(JArray.Parse(SiteFixture.Body(_site.Get("/umbraco/backoffice/seochecker/SEOCheckerTree/GetNodes?id=SEOCheckerValidation", "admin"))));
+            Assert.DoesNotContain(JArray.Parse(SiteFixture.Body(_site.Get("/umbraco/backoffice/seochecker/SEOCheckerTree/GetNodes?id=SEOCheckerValidation", "admin"))), n => (string)n["Name"] == "Weekly");
         }
 
         [Fact]

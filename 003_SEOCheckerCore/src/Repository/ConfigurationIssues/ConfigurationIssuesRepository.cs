@@ -67,14 +67,14 @@ namespace SEOChecker.Core.Repository.ConfigurationIssues
                 sb.Append(" ErrorType = 'None' ");
 
             }
-            // Precedence: the type filter and "unresolved" are ANDed, then the OR adds any row
-            // resolved since the date whatever its type, still inside the Ignore filter.
-            sb.Append(" AND (ResolvedDate is NULL) ");
+            // Open issues, and when a date is given also those resolved since, of the chosen
+            // types, inside the Ignore filter.
+            sb.Append(" AND (ResolvedDate is NULL ");
             if (includeResolvedDate.HasValue)
             {
                 sb.Append(" OR ResolvedDate >= @1 ");
             }
-            sb.Append(" ) ");
+            sb.Append(" ) ) ");
             sb.Append(" ORDER BY Category,error, ValidatorAlias");
 
             return ContextHelper.DataBase.Query<SEOCheckerConfigurationIssuesDTO>(sb.ToString().ParseEscapedColumns(), ignored, includeResolvedDate.GetValueOrDBNull()).ToList()

@@ -237,7 +237,7 @@ namespace SEOChecker.Core.Repository.Redirects
         /// </summary>
         public void ClearAllIssues()
         {
-            ContextHelper.DataBase.Execute(@"DELETE SEOChecker_PageNotFound WHERE( [Ignore] =0  OR [Ignore] is null ) AND DocumentId  = 0  and RedirectUrl ='' ".ParseEscapedColumns());
+            ContextHelper.DataBase.Execute(@"DELETE FROM SEOChecker_PageNotFound WHERE( [Ignore] =0  OR [Ignore] is null ) AND DocumentId  = 0  and RedirectUrl ='' ".ParseEscapedColumns());
         }
 
         public bool IsConfigured

@@ -68,17 +68,16 @@ namespace SEOChecker.Core.Repository.ValidationIssues
                 sql.Append(@" ErrorType = 'None' ");
             }
 
-            // Inside the group, AND binds tighter than OR. So when a date is given, rows resolved
-            // on or after it pass even if their ErrorType does not match, and the Ignore and
-            // ValidationType filters outside the group still apply.
-            sql.Append(@" AND (ResolvedDate is NULL) ");
+            // Open issues, and when a date is given also those resolved on or after it, of the
+            // chosen types.
+            sql.Append(@" AND (ResolvedDate is NULL ");
 
             if (includeResolvedDate != null)
             {
                 sql.Append(@" OR ResolvedDate >= @0 ", includeResolvedDate);
             }
 
-            sql.Append(@" ) ");
+            sql.Append(@" ) ) ");
             sql.Append(@" ORDER BY Category, documentTitle, ValidatorAlias");
 
             return ContextHelper.DataBase.Query<SEOCheckerValidationIssuesViewDTO>(sql).Select(item => item.ToValidationErrorView());
@@ -86,12 +85,11 @@ namespace SEOChecker.Core.Repository.ValidationIssues
 
         public List<ValidationErrorView> GetAll(int documentId)
         {
-            // The cmsTemplate join here uses the Item column, not Template as in the filtered
-            // query. Issues with no matching template alias drop out of both lists, because the
-            // joins are inner.
+            // Issues with no matching template alias drop out, as in the filtered query, because
+            // the joins are inner.
             return ContextHelper.DataBase.Fetch<SEOCheckerValidationIssuesViewDTO>(@"SELECT SEOChecker_ValidationIssues.*,umbracoNode.Text AS DocumentTitle,templateNode.Id as TemplateId, templateNode.Text as TemplateTitle  FROM 
 SEOChecker_ValidationIssues INNER JOIN umbracoNode ON SEOChecker_ValidationIssues.DocumentID = umbracoNode.id AND SEOChecker_ValidationIssues.DocumentID = @0 
-  INNER JOIN cmsTemplate ON SEOChecker_ValidationIssues.Item ##collate## = cmsTemplate.Alias ##collate## 
+  INNER JOIN cmsTemplate ON SEOChecker_ValidationIssues.Template ##collate## = cmsTemplate.Alias ##collate## 
   INNER JOIN umbracoNode AS templateNode ON cmsTemplate.NodeId = templateNode.id
   WHERE [Ignore] = 0  
   order by Category, documentTitle, ValidatorAlias".ParseEscapedColumns(), documentId).Select(item => item.ToValidationErrorView()).ToList();
@@ -242,7 +240,7 @@ SEOChecker_ValidationIssues INNER JOIN umbracoNode ON SEOChecker_ValidationIssue
 
             if (item.GlobalError == true)
             {
-                return ContextHelper.DataBase.ExecuteScalar<int>(@"SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE ValidationType = @2 AND Error = @3 AND ValidatorAlias = @1 AND ErrorCode = @0 AND [Ignore] = 1 ",
+                return ContextHelper.DataBase.ExecuteScalar<int>(@"SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE ValidationType = @2 AND Error = @3 AND ValidatorAlias = @1 AND ErrorCode = @0 AND [Ignore] = 1 ".ParseEscapedColumns(),
                     item.ErrorCode, item.ValidatorAlias, item.ValidationType.ToString(), item.Error.GetValueOrDBNull()) > 0;
             }
 
@@ -255,7 +253,7 @@ SEOChecker_ValidationIssues INNER JOIN umbracoNode ON SEOChecker_ValidationIssue
         /// </summary>
         public void ClearAllIssues()
         {
-            ContextHelper.DataBase.Execute(@"DELETE SEOChecker_ValidationIssues WHERE( [Ignore] =0  OR [Ignore] is null )".ParseEscapedColumns());
+            ContextHelper.DataBase.Execute(@"DELETE FROM SEOChecker_ValidationIssues WHERE( [Ignore] =0  OR [Ignore] is null )".ParseEscapedColumns());
         }
     }
 }
