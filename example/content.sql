@@ -201,4 +201,5 @@ INSERT INTO umbracoUserGroup2App (userGroupId, app) VALUES
   (1, 'settings'),
   (1, 'users'),
   (2, 'content'),
-  (2, 'media');
+  (2, 'media'),
+  (2, 'seochecker');

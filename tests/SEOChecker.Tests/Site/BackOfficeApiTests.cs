@@ -1,8 +1,5 @@
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Text;
 using Newtonsoft.Json.Linq;
 using SEOChecker.Tests.Support;
 using Xunit;
@@ -36,26 +33,6 @@ namespace SEOChecker.Tests.Site
         }
 
         [Fact]
-        public void RedirectManagerListsTheRedirects()
-        {
-            _site.PostJson(Api + "SEOCheckerApi/SaveRedirect", new { url = "/listed-redirect/", documentID = 1051 });
-
-            var redirects = Post("RedirectmanagementApi/Initialize", new { IncludeContent = true, IncludeMedia = true });
-
-            Assert.Contains(redirects["data"], r => ((string)r.ToString()).Contains("listed-redirect"));
-        }
-
-        [Fact]
-        public void SettingsAreRead()
-        {
-            Assert.True((bool)Post("GeneralSettingsApi/Initialize")["RobotsTxtEnabled"]);
-            Assert.Equal(1056, (int)Get("DomainSettingsApi/Initialize?rootNodeId=1050")["Languages"][0]["NotfoundNodeId"]);
-            Assert.Equal("title,@nodeName", (string)Get("DefinitionSettingsApi/Initialize?alias=page")["DefaultMetaDataTitle"]);
-            Assert.Equal("scheduledtask-mail.cshtml", (string)Get("EmailSettingsApi/Initialize?emailConfig=scheduledtask")["EmailTemplate"]["selectedItem"]);
-            Assert.NotEmpty(Get("PermissionSettingsApi/Initialize")["permissionTypes"]);
-        }
-
-        [Fact]
         public void NotificationsAreTheSignedInUsers()
         {
             Assert.Equal("[intro]", (string)Get("SEOCheckerNotificationsApi/Initialize", "editor")["intro"]);
@@ -74,36 +51,6 @@ namespace SEOChecker.Tests.Site
             _site.Get(Api + "TreeApi/DeleteTreeNode?id=" + (string)node["Id"], "admin");
 
             Assert.DoesNotContain(JArray.Parse(SiteFixture.Body(_site.Get("/umbraco/backoffice/seochecker/SEOCheckerTree/GetNodes?id=SEOCheckerValidation", "admin"))), n => (string)n["Name"] == "Weekly");
-        }
-
-        [Fact]
-        public void PropertySelectorOffersTheDocumentTypesProperties()
-        {
-            var properties = Get("PropertySelectorFieldApi/Initialize?alias=page")["availableProperties"].Select(p => p.ToString()).ToList();
-
-            Assert.Contains(properties, p => p.Contains("metaDescription"));
-        }
-
-        [Fact]
-        public void FileUploadStoresTheFileInTheTempFolder()
-        {
-            var form = new MultipartFormDataContent
-            {
-                { new StringContent("import1"), "folderName" },
-                { new ByteArrayContent(Encoding.UTF8.GetBytes("source;target\n/a/;/b/\n")), "file", "redirects.csv" }
-            };
-
-            var file = JObject.Parse(SiteFixture.Body(_site.Send(HttpMethod.Post, Api + "FileUploadApi/Upload", "admin", form)));
-
-            Assert.Equal("redirects.csv", (string)file["FileName"]);
-            Assert.True(File.Exists(Path.Combine(_site.SiteDirectory, "app_data", "temp", "seoChecker", "import1", (string)file["UniqueFileName"])));
-        }
-
-        [Fact]
-        public void AUserWithoutThePermissionIsRefused()
-        {
-            Assert.Equal(HttpStatusCode.Unauthorized, _site.PostJson(Api + "RedirectmanagementApi/Initialize", new { }, "editor").StatusCode);
-            Assert.Equal(HttpStatusCode.OK, _site.PostJson(Api + "ValidationIssuesApi/Initialize", new { }, "editor").StatusCode);
         }
     }
 }

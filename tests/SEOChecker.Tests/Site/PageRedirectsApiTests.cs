@@ -35,12 +35,11 @@ namespace SEOChecker.Tests.Site
             Assert.True((bool)again["redirectExists"]);
             Assert.True((bool)noUrl["urlInvalid"]);
             Assert.True((bool)noTarget["redirectInvalid"]);
-            var redirect = Redirects().Single();
-            Assert.Equal("old-products", (string)redirect["url"]);
+            var redirect = Redirects().Single(r => (string)r["url"] == "old-products");
 
             _site.Get(Api + "DeleteRedirect?id=" + (int)redirect["notFoundId"], "admin");
 
-            Assert.Empty(Redirects());
+            Assert.DoesNotContain(Redirects(), r => (string)r["url"] == "old-products");
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
@@ -43,13 +42,6 @@ namespace SEOChecker.Tests.Site
             foreach (var day in days)
                 model["tabs"].SelectMany(t => t["properties"]).Single(p => (string)p["alias"] == "days")["value"]["items"][day - 1]["selected"] = true;
             return model;
-        }
-
-        /// <summary>The mails the site sent to this address, as the mail sink stored them.</summary>
-        private string[] Mails(string to)
-        {
-            var folder = Path.Combine(_site.SiteDirectory, "App_Data", "Mail", "new");
-            return Directory.Exists(folder) ? Directory.GetFiles(folder).Select(File.ReadAllText).Where(m => m.Contains("To: " + to)).ToArray() : new string[0];
         }
 
         [Fact]
@@ -179,8 +171,8 @@ namespace SEOChecker.Tests.Site
 
             Assert.Equal("1", Sql($"SELECT COUNT(*) FROM SEOChecker_ScheduledValidation WHERE Id = {id} AND NextRun > NOW() AND LastTimeExecuted IS NOT NULL"));
             Assert.Contains(Post("SEOCheckerValidationQueueApi/Initialize", new { })["data"], e => (int)e["documentId"] == 1050);
-            Assert.Contains(Mails("seo@localhost.localdomain"), m => m.Contains("Scheduled validation: Nightly") && m.Contains("Home (1050) was queued"));
-            Assert.Contains(Mails("admin@localhost.localdomain"), m => m.Contains("Scheduled validation: Nightly"));
+            Assert.Contains(_site.Mails("seo@localhost.localdomain"), m => m.Contains("Scheduled validation: Nightly") && m.Contains("Home (1050) was queued"));
+            Assert.Contains(_site.Mails("admin@localhost.localdomain"), m => m.Contains("Scheduled validation: Nightly"));
         }
 
         [Fact]
@@ -195,7 +187,7 @@ namespace SEOChecker.Tests.Site
             Run();
 
             Assert.Equal("1", Sql("SELECT COUNT(*) FROM SEOChecker_Notifications WHERE NotificationUser = 'editor' AND NextRun > NOW()"));
-            Assert.Contains(Mails("editor@localhost.localdomain"), m => m.Contains("SEO Checker notification for Editor") && m.Contains($"Validation issues: {validationIssues}<"));
+            Assert.Contains(_site.Mails("editor@localhost.localdomain"), m => m.Contains("SEO Checker notification for Editor") && m.Contains($"Validation issues: {validationIssues}<"));
         }
     }
 }

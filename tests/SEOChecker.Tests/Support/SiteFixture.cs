@@ -68,6 +68,13 @@ namespace SEOChecker.Tests.Support
         public HttpResponseMessage PostJson(string path, object body, string user = "admin")
             => Send(HttpMethod.Post, path, user, new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
 
+        /// <summary>The mails the site sent to this address, as its mail sink stored them.</summary>
+        public string[] Mails(string to)
+        {
+            var folder = Path.Combine(SiteDirectory, "App_Data", "Mail", "new");
+            return Directory.Exists(folder) ? Directory.GetFiles(folder).Select(File.ReadAllText).Where(m => m.Contains("To: " + to)).ToArray() : new string[0];
+        }
+
         public static string Body(HttpResponseMessage response) => response.Content.ReadAsStringAsync().Result;
 
         /// <summary>Sets a field of a back-office page model, in its tab, as the screen does.</summary>

@@ -23,7 +23,7 @@ namespace SEOChecker.Controllers.Settings
 	/// </summary>
 	[PluginController("SEOChecker")]
 	[SEOCheckerController]
-	[SEOCheckerAuthorize("documenttypesettings")]
+	[SEOCheckerAuthorize("settings")]
 	public class DefinitionSettingsApiController : UmbracoAuthorizedApiController
 	{
 		[HttpGet]

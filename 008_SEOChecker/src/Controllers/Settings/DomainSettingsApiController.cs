@@ -18,7 +18,7 @@ namespace SEOChecker.Controllers.Settings
 {
 	[PluginController("SEOChecker")]
 	[SEOCheckerController]
-	[SEOCheckerAuthorize("domainsettings")]
+	[SEOCheckerAuthorize("settings")]
 	public class DomainSettingsApiController : UmbracoAuthorizedApiController
 	{
 		[HttpGet]

@@ -14,7 +14,7 @@ namespace SEOChecker.Controllers.Settings
 {
 	[PluginController("SEOChecker")]
 	[SEOCheckerController]
-	[SEOCheckerAuthorize("emailsettings")]
+	[SEOCheckerAuthorize("settings")]
 	public class EmailSettingsApiController : UmbracoAuthorizedApiController
 	{
 		[HttpGet]

@@ -16,7 +16,7 @@ namespace SEOChecker.Controllers.Settings
 {
 	[PluginController("SEOChecker")]
 	[SEOCheckerController]
-	[SEOCheckerAuthorize("generalsettings")]
+	[SEOCheckerAuthorize("settings")]
 	public class GeneralSettingsApiController : UmbracoAuthorizedApiController
 	{
 		/// <summary>

@@ -47,7 +47,7 @@ namespace SEOChecker.Controllers.Dialogs.Redirects
                 Id = item.NotFoundId,
                 PageName = TranslationHelper.Localize("seoCheckerRedirectManagerEditDialog/title"),
                 Domain = item.Domain,
-                OldUrl = item.Url,
+                OldUrl = item.DecodedUrl,
                 QueryString = item.QueryString,
                 RedirectToUrl = item.RedirectUrl,
                 WildCardUrl = item.WildCard,
