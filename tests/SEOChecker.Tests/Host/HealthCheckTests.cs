@@ -15,21 +15,19 @@ namespace SEOChecker.Tests.Host
             var context = host.Context;
         }
 
-        private static void Sql(string query) => SiteFixture.Run("mysql", $"-u root -N seochecker -e \"{query}\"");
-
         [Fact]
         public void EachStatusWarnsOfItsOwnKindOfIssue()
         {
-            Sql("DELETE FROM SEOChecker_ValidationIssues; DELETE FROM SEOChecker_ConfigurationIssues; DELETE FROM SEOChecker_PageNotFound");
+            SiteFixture.Sql("DELETE FROM SEOChecker_ValidationIssues; DELETE FROM SEOChecker_ConfigurationIssues; DELETE FROM SEOChecker_PageNotFound");
             Assert.All(new InboundLinkErrorsHealthcheck().GetStatus(), s => Assert.Equal(StatusResultType.Success, s.ResultType));
 
-            Sql("INSERT INTO SEOChecker_PageNotFound (Url, DocumentID, `Ignore`, TimesAccessed, LastTimeAccessed, RedirectUrl, Referer, ContentType, Domain, QueryString, WildCard) "
+            SiteFixture.Sql("INSERT INTO SEOChecker_PageNotFound (Url, DocumentID, `Ignore`, TimesAccessed, LastTimeAccessed, RedirectUrl, Referer, ContentType, Domain, QueryString, WildCard) "
                 + "VALUES ('missing', 0, 0, 1, NOW(), '', '', 'Content', '', '', 0)");
             Assert.Equal(new[] { StatusResultType.Warning, StatusResultType.Success, StatusResultType.Success }, new InboundLinkErrorsHealthcheck().GetStatus().Select(s => s.ResultType).ToArray());
 
-            Sql("INSERT INTO SEOChecker_ValidationIssues (DocumentID, ErrorCode, ValidatorAlias, ErrorDescription, Error, Template, Category, ValidationType, ErrorType, PropertyAlias, CrawlDate, `Ignore`) "
+            SiteFixture.Sql("INSERT INTO SEOChecker_ValidationIssues (DocumentID, ErrorCode, ValidatorAlias, ErrorDescription, Error, Template, Category, ValidationType, ErrorType, PropertyAlias, CrawlDate, `Ignore`) "
                 + "VALUES (1051, 'E', 'E', 'e', 'E', 'page', 'c', 'Content', 'Warning', '', NOW(), 0)");
-            Sql("INSERT INTO SEOChecker_ConfigurationIssues (ErrorCode, ValidatorAlias, ErrorDescription, Error, ErrorType, Category, CrawlDate, `Ignore`) "
+            SiteFixture.Sql("INSERT INTO SEOChecker_ConfigurationIssues (ErrorCode, ValidatorAlias, ErrorDescription, Error, ErrorType, Category, CrawlDate, `Ignore`) "
                 + "VALUES ('E', 'E', 'e', 'E', 'Error', 'c', NOW(), 0)");
             var statuses = new InboundLinkErrorsHealthcheck().GetStatus().ToList();
 

@@ -23,8 +23,6 @@ namespace SEOChecker.Tests.Host
             var context = host.Context;
         }
 
-        private static string Sql(string query) => SiteFixture.Run("mysql", $"-u root -N seochecker -e \"{query}\"").Trim();
-
         private static IContent Publish(string name, int parentId)
         {
             var page = Current.Services.ContentService.Create(name, parentId, "page");
@@ -41,8 +39,8 @@ namespace SEOChecker.Tests.Host
             parent.Name = "Renamed Parent";
             Current.Services.ContentService.SaveAndPublish(parent);
 
-            Assert.Equal("history-parent", Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE DocumentID = {parent.Id}"));
-            Assert.Equal("history-parent/history-child", Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE DocumentID = {child.Id}"));
+            Assert.Equal("history-parent", SiteFixture.Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE DocumentID = {parent.Id}"));
+            Assert.Equal("history-parent/history-child", SiteFixture.Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE DocumentID = {child.Id}"));
         }
 
         [Fact]
@@ -52,7 +50,7 @@ namespace SEOChecker.Tests.Host
 
             Current.Services.ContentService.Move(page, 1053);
 
-            Assert.Equal("moving-page", Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE DocumentID = {page.Id}"));
+            Assert.Equal("moving-page", SiteFixture.Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE DocumentID = {page.Id}"));
         }
 
         [Fact]
@@ -65,7 +63,7 @@ namespace SEOChecker.Tests.Host
             media.SetValue("umbracoFile", "{\"src\":\"/media/2001/logo-2.png\"}");
             Current.Services.MediaService.Save(media);
 
-            Assert.Equal("media/2001/logo-2.png", Sql("SELECT RedirectUrl FROM SEOChecker_PageNotFound WHERE Url = 'media/2001/logo.png' AND ContentType = 'Media'"));
+            Assert.Equal("media/2001/logo-2.png", SiteFixture.Sql("SELECT RedirectUrl FROM SEOChecker_PageNotFound WHERE Url = 'media/2001/logo.png' AND ContentType = 'Media'"));
         }
 
         [Fact]
@@ -77,11 +75,11 @@ namespace SEOChecker.Tests.Host
             Current.Services.MediaService.Save(media);
             foreach (var id in new[] { page.Id, other.Id, media.Id })
             {
-                Sql($"INSERT INTO SEOChecker_Queue (DocumentID, QueuedDateTime, Priority) VALUES ({id}, NOW(), 10)");
-                Sql($"INSERT INTO SEOChecker_ValidationIssues (DocumentID, ErrorCode, ValidatorAlias, CrawlDate, \\`Ignore\\`) VALUES ({id}, 'E', 'V', NOW(), 0)");
-                Sql($"INSERT INTO SEOChecker_PageNotFound (Url, DocumentID, \\`Ignore\\`, ContentType, Domain, QueryString, WildCard) VALUES ('old-{id}', {id}, 0, 'Content', '', '', 0)");
+                SiteFixture.Sql($"INSERT INTO SEOChecker_Queue (DocumentID, QueuedDateTime, Priority) VALUES ({id}, NOW(), 10)");
+                SiteFixture.Sql($"INSERT INTO SEOChecker_ValidationIssues (DocumentID, ErrorCode, ValidatorAlias, CrawlDate, \\`Ignore\\`) VALUES ({id}, 'E', 'V', NOW(), 0)");
+                SiteFixture.Sql($"INSERT INTO SEOChecker_PageNotFound (Url, DocumentID, \\`Ignore\\`, ContentType, Domain, QueryString, WildCard) VALUES ('old-{id}', {id}, 0, 'Content', '', '', 0)");
             }
-            string Rows(int id) => Sql($"SELECT CONCAT((SELECT COUNT(*) FROM SEOChecker_Queue WHERE DocumentID = {id}), (SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE DocumentID = {id}), (SELECT COUNT(*) FROM SEOChecker_PageNotFound WHERE DocumentID = {id}))");
+            string Rows(int id) => SiteFixture.Sql($"SELECT CONCAT((SELECT COUNT(*) FROM SEOChecker_Queue WHERE DocumentID = {id}), (SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE DocumentID = {id}), (SELECT COUNT(*) FROM SEOChecker_PageNotFound WHERE DocumentID = {id}))");
 
             Current.Services.ContentService.MoveToRecycleBin(page);
             Assert.Equal("001", Rows(page.Id));
@@ -98,7 +96,7 @@ namespace SEOChecker.Tests.Host
         {
             var page = Publish("Published In Trial", 1050);
 
-            Assert.Equal("0", Sql($"SELECT COUNT(*) FROM SEOChecker_Queue WHERE DocumentID = {page.Id}"));
+            Assert.Equal("0", SiteFixture.Sql($"SELECT COUNT(*) FROM SEOChecker_Queue WHERE DocumentID = {page.Id}"));
         }
 
         [Fact]

@@ -18,16 +18,11 @@ namespace SEOChecker.Tests.Site
             _site = site;
         }
 
-        private JObject Get(string path, string user = "admin") => JObject.Parse(SiteFixture.Body(_site.Get(Api + path, user)));
-
-        private JObject Post(string path, object body = null, string user = "admin")
-            => JObject.Parse(SiteFixture.Body(body == null ? _site.Send(HttpMethod.Post, Api + path, user) : _site.PostJson(Api + path, body, user)));
-
         [Fact]
         public void DashboardAndLicenceInfoReportTheTrial()
         {
-            Assert.True((bool)Get("SEOCheckerDashboardApi/Initialize")["showLicenseDashboard"]);
-            var licence = Get("SEOCheckerLicenseInfoApi/LicenseInfo");
+            Assert.True((bool)_site.ApiGet("SEOCheckerDashboardApi/Initialize")["showLicenseDashboard"]);
+            var licence = _site.ApiGet("SEOCheckerLicenseInfoApi/LicenseInfo");
             Assert.True((bool)licence["trialLicense"]);
             Assert.False((bool)licence["licenseError"]);
         }
@@ -35,16 +30,16 @@ namespace SEOChecker.Tests.Site
         [Fact]
         public void NotificationsAreTheSignedInUsers()
         {
-            Assert.Equal("[intro]", (string)Get("SEOCheckerNotificationsApi/Initialize", "editor")["intro"]);
+            Assert.Equal("[intro]", (string)_site.ApiGet("SEOCheckerNotificationsApi/Initialize", "editor")["intro"]);
         }
 
         [Fact]
         public void TreeDeletesAScheduledValidation()
         {
-            var model = SiteFixture.SetField(Get("SEOCheckerValidateApi/Initialize?id="), "scheduldTaskName", "Weekly");
+            var model = SiteFixture.SetField(_site.ApiGet("SEOCheckerValidateApi/Initialize?id="), "scheduldTaskName", "Weekly");
             model["tabs"].SelectMany(t => t["properties"]).Single(p => (string)p["alias"] == "days")["value"]["items"][1]["selected"] = true;
             model["scheduledValidation"] = true;
-            Post("SEOCheckerValidateApi/SaveValidation", model);
+            _site.ApiPost("SEOCheckerValidateApi/SaveValidation", model);
             var node = JArray.Parse(SiteFixture.Body(_site.Get("/umbraco/backoffice/seochecker/SEOCheckerTree/GetNodes?id=SEOCheckerValidation", "admin")))
                 .Single(n => (string)n["Name"] == "Weekly");
 

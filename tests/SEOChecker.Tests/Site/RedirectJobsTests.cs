@@ -26,25 +26,16 @@ namespace SEOChecker.Tests.Site
             _site = site;
         }
 
-        private JObject Get(string path) => JObject.Parse(SiteFixture.Body(_site.Get(Api + path, "admin")));
-
-        private JObject Post(string path, object body = null)
-            => JObject.Parse(SiteFixture.Body(body == null ? _site.Send(HttpMethod.Post, Api + path, "admin") : _site.PostJson(Api + path, body)));
-
-        private static string Sql(string query) => SiteFixture.Run("mysql", $"-u root -N seochecker -e \"{query}\"").Trim();
-
-        private static JToken Field(JObject model, string alias) => model["tabs"].SelectMany(t => t["properties"]).Single(p => (string)p["alias"] == alias)["value"];
-
         /// <summary>Saves a new redirect through the edit dialog, to a node or to a URL.</summary>
         private JObject SaveRedirect(string oldUrl, int nodeId = 0, string contentType = "content", string url = null)
         {
-            var model = SiteFixture.SetField(Get("EditRedirectsDialogApi/Initialize?id=0"), "oldUrl", oldUrl);
+            var model = SiteFixture.SetField(_site.ApiGet("EditRedirectsDialogApi/Initialize?id=0"), "oldUrl", oldUrl);
             if (nodeId > 0)
                 SiteFixture.SetField(model, "redirectToNode", JObject.FromObject(new { id = nodeId, name = "", contentType }));
-            return Post("EditRedirectsDialogApi/Save", SiteFixture.SetField(model, "redirectToUrl", url));
+            return _site.ApiPost("EditRedirectsDialogApi/Save", SiteFixture.SetField(model, "redirectToUrl", url));
         }
 
-        private JToken[] BrokenLinks() => Post("RedirectmanagementApi/InitializeInboundLinkErrors")["data"].ToArray();
+        private JToken[] BrokenLinks() => _site.ApiPost("RedirectmanagementApi/InitializeInboundLinkErrors")["data"].ToArray();
 
         private JObject Upload(string fileName, byte[] content)
         {
@@ -65,16 +56,16 @@ namespace SEOChecker.Tests.Site
         {
             SaveRedirect("/listed-page/", 1051);
             SaveRedirect("/media/listed/photo.png", 1061, "media");
-            var list = Post("RedirectmanagementApi/Initialize");
+            var list = _site.ApiPost("RedirectmanagementApi/Initialize");
 
             list["IncludeContent"] = false;
-            Assert.All(Post("RedirectmanagementApi/Initialize", list)["data"], r => Assert.StartsWith("/media/", (string)r["url"]));
+            Assert.All(_site.ApiPost("RedirectmanagementApi/Initialize", list)["data"], r => Assert.StartsWith("/media/", (string)r["url"]));
             list["IncludeContent"] = true;
             list["filter"] = "listed-page";
-            Assert.Equal(new[] { "/listed-page" }, Post("RedirectmanagementApi/Initialize", list)["data"].Select(r => (string)r["url"]));
+            Assert.Equal(new[] { "/listed-page" }, _site.ApiPost("RedirectmanagementApi/Initialize", list)["data"].Select(r => (string)r["url"]));
             list["filter"] = null;
             list["paging"]["recordsPerPage"] = 1;
-            var page = Post("RedirectmanagementApi/Initialize", list);
+            var page = _site.ApiPost("RedirectmanagementApi/Initialize", list);
             Assert.Single(page["data"]);
             Assert.Equal((int)page["paging"]["recordCount"], (int)page["paging"]["pageCount"]);
         }
@@ -85,14 +76,14 @@ namespace SEOChecker.Tests.Site
             Assert.Empty(SaveRedirect("/edit me & more/", url: "/products/")["validationMessages"]);
             Assert.Equal(new[] { "[editRedirectRequiredError]" }, SaveRedirect("/no-target/")["validationMessages"].Select(m => (string)m));
             Assert.Equal(new[] { "[editUrlExistsError]" }, SaveRedirect("/edit me & more/", 1051)["validationMessages"].Select(m => (string)m));
-            var id = Sql("SELECT NotFoundId FROM SEOChecker_PageNotFound WHERE Url = 'edit%20me%20%26%20more'");
+            var id = SiteFixture.Sql("SELECT NotFoundId FROM SEOChecker_PageNotFound WHERE Url = 'edit%20me%20%26%20more'");
 
-            Post("EditRedirectsDialogApi/Save", Get("EditRedirectsDialogApi/Initialize?id=" + id));
+            _site.ApiPost("EditRedirectsDialogApi/Save", _site.ApiGet("EditRedirectsDialogApi/Initialize?id=" + id));
 
-            Assert.Equal("edit%20me%20%26%20more", Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE NotFoundId = {id}"));
+            Assert.Equal("edit%20me%20%26%20more", SiteFixture.Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE NotFoundId = {id}"));
             Assert.Equal("/products/", _site.Get("/edit%20me%20%26%20more/").Headers.Location.OriginalString);
-            var toNode = SiteFixture.SetField(Get("EditRedirectsDialogApi/Initialize?id=" + id), "redirectToNode", JObject.FromObject(new { id = 1051, name = "", contentType = "content" }));
-            Post("EditRedirectsDialogApi/Save", SiteFixture.SetField(toNode, "redirectToUrl", null));
+            var toNode = SiteFixture.SetField(_site.ApiGet("EditRedirectsDialogApi/Initialize?id=" + id), "redirectToNode", JObject.FromObject(new { id = 1051, name = "", contentType = "content" }));
+            _site.ApiPost("EditRedirectsDialogApi/Save", SiteFixture.SetField(toNode, "redirectToUrl", null));
             Assert.Equal("/about-us/", _site.Get("/edit%20me%20%26%20more/").Headers.Location.OriginalString);
         }
 
@@ -100,9 +91,9 @@ namespace SEOChecker.Tests.Site
         public void DeletingARedirectStopsIt()
         {
             SaveRedirect("/deleted-redirect/", 1051);
-            var item = Post("RedirectmanagementApi/Initialize")["data"].Where(r => (string)r["url"] == "/deleted-redirect").ToArray();
+            var item = _site.ApiPost("RedirectmanagementApi/Initialize")["data"].Where(r => (string)r["url"] == "/deleted-redirect").ToArray();
 
-            Post("DeleteRedirectsDialogApi/Delete", Post("DeleteRedirectsDialogApi/Initialize", item));
+            _site.ApiPost("DeleteRedirectsDialogApi/Delete", _site.ApiPost("DeleteRedirectsDialogApi/Initialize", item));
 
             Assert.Equal(HttpStatusCode.NotFound, _site.Get("/deleted-redirect/").StatusCode);
         }
@@ -116,18 +107,18 @@ namespace SEOChecker.Tests.Site
             var ignoredLink = BrokenLinks().Single(l => (string)l["url"] == "/broken-ignored");
 
             fixedLink["redirectTo"] = JObject.FromObject(new { id = 1052, name = "", contentType = "content" });
-            Post("RedirectmanagementApi/SaveInboundLinkErrors", new[] { fixedLink });
-            var dialog = Post("DeleteRedirectsDialogApi/Initialize", new[] { ignoredLink });
+            _site.ApiPost("RedirectmanagementApi/SaveInboundLinkErrors", new[] { fixedLink });
+            var dialog = _site.ApiPost("DeleteRedirectsDialogApi/Initialize", new[] { ignoredLink });
             Assert.True((bool)dialog["showIgnoreOption"]);
-            Post("DeleteRedirectsDialogApi/Delete", SiteFixture.SetField(dialog, "ignoreOption", true));
+            _site.ApiPost("DeleteRedirectsDialogApi/Delete", SiteFixture.SetField(dialog, "ignoreOption", true));
 
             Assert.Equal("/products/", _site.Get("/broken-fixed/").Headers.Location.OriginalString);
             Assert.DoesNotContain(BrokenLinks(), l => (string)l["url"] == "/broken-ignored");
-            var ignored = Post("RedirectmanagementApi/InitializeIgnoredInBoundLinkErrors")["data"].Where(l => (string)l["url"] == "/broken-ignored").ToArray();
+            var ignored = _site.ApiPost("RedirectmanagementApi/InitializeIgnoredInBoundLinkErrors")["data"].Where(l => (string)l["url"] == "/broken-ignored").ToArray();
             Assert.Single(ignored);
-            Post("RedirectmanagementApi/RemoveFromIgnoreList", ignored);
+            _site.ApiPost("RedirectmanagementApi/RemoveFromIgnoreList", ignored);
             Assert.Contains(BrokenLinks(), l => (string)l["url"] == "/broken-ignored");
-            Assert.False((bool)Post("RedirectmanagementApi/ClearAllIssues")["isError"]);
+            Assert.False((bool)_site.ApiPost("RedirectmanagementApi/ClearAllIssues")["isError"]);
             Assert.Empty(BrokenLinks());
         }
 
@@ -150,12 +141,12 @@ namespace SEOChecker.Tests.Site
         [Fact]
         public void ImportTurnsCsvAndXlsxRowsIntoRedirectsAndExportsTheUnusableOnes()
         {
-            var dialog = Post("ImportRedirectsDialogApi/Initialize");
+            var dialog = _site.ApiPost("ImportRedirectsDialogApi/Initialize");
             dialog["importFileInfo"] = Upload("redirects.csv", Encoding.UTF8.GetBytes("Source;Target\n/csv-to-page/;/about-us/\n/csv-to-id/;1052\n/csv-to-url/;http://example.com/c\n;/products/\n/csv-no-target/;\n"));
-            dialog = Post("ImportRedirectsDialogApi/Update", dialog);
-            Assert.Equal("Target", (string)Field(dialog, "targetColumn")["selectedItem"]);
+            dialog = _site.ApiPost("ImportRedirectsDialogApi/Update", dialog);
+            Assert.Equal("Target", (string)SiteFixture.Field(dialog, "targetColumn")["selectedItem"]);
 
-            var result = Post("ImportRedirectsDialogApi/Import", dialog);
+            var result = _site.ApiPost("ImportRedirectsDialogApi/Import", dialog);
 
             Assert.Equal(3, (int)result["recordsImported"]);
             Assert.Equal(2, (int)result["importErrors"]);
@@ -164,11 +155,11 @@ namespace SEOChecker.Tests.Site
             Assert.Equal(new[] { " > /products/", "/csv-no-target/ > " },
                 Rows(_site.Get(Api + "ImportRedirectsDialogApi/ExportErrors?id=" + (string)result["exportErrorId"], "admin")));
 
-            var xlsx = Post("ImportRedirectsDialogApi/Initialize");
+            var xlsx = _site.ApiPost("ImportRedirectsDialogApi/Initialize");
             xlsx["importFileInfo"] = Upload("redirects.xlsx", ExcelHelper.ExportToExcel(new[] { new Extensions.Providers.RedirectExportProviders.RedirectExportInfo { SourceUrl = "/xlsx-to-page/", TargetUrl = "/about-us/" } }));
-            Assert.Equal(new[] { "[fileExtensionError]" }, Post("ImportRedirectsDialogApi/Update", xlsx)["validationMessages"].Select(m => (string)m));
+            Assert.Equal(new[] { "[fileExtensionError]" }, _site.ApiPost("ImportRedirectsDialogApi/Update", xlsx)["validationMessages"].Select(m => (string)m));
             SiteFixture.SetField(xlsx, "importProvider", JObject.FromObject(new { selectedItem = "excel file" }));
-            Assert.Equal(1, (int)Post("ImportRedirectsDialogApi/Import", Post("ImportRedirectsDialogApi/Update", xlsx))["recordsImported"]);
+            Assert.Equal(1, (int)_site.ApiPost("ImportRedirectsDialogApi/Import", _site.ApiPost("ImportRedirectsDialogApi/Update", xlsx))["recordsImported"]);
             Assert.Equal("/about-us/", _site.Get("/xlsx-to-page/").Headers.Location.OriginalString);
         }
     }

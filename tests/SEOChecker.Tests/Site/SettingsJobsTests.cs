@@ -27,16 +27,9 @@ namespace SEOChecker.Tests.Site
             _site = site;
         }
 
-        private JObject Get(string path, string user = "admin") => JObject.Parse(SiteFixture.Body(_site.Get(Api + path, user)));
-
-        private JObject Post(string path, object body = null, string user = "admin")
-            => JObject.Parse(SiteFixture.Body(body == null ? _site.Send(HttpMethod.Post, Api + path, user) : _site.PostJson(Api + path, body, user)));
-
-        private static JToken Field(JObject model, string alias) => model["tabs"].SelectMany(t => t["properties"]).Single(p => (string)p["alias"] == alias)["value"];
-
         private static JObject Select(JObject model, string alias, string item)
         {
-            Field(model, alias)["selectedItem"] = item;
+            SiteFixture.Field(model, alias)["selectedItem"] = item;
             return model;
         }
 
@@ -59,16 +52,16 @@ namespace SEOChecker.Tests.Site
         [Fact]
         public void GeneralSettingsAreWrittenToTheFileAndUsedAfterTheRestart()
         {
-            var settings = Post("GeneralSettingsApi/Initialize");
+            var settings = _site.ApiPost("GeneralSettingsApi/Initialize");
             SaveGeneralSettings(SiteFixture.SetField(SiteFixture.SetField(SiteFixture.SetField(settings, "robotsTxtEnabled", false), "xmlSitemapEnabled", false), "maxDescriptionLength", "150"));
             try
             {
                 Assert.Contains("<robotsTxt enabled=\"false\" />", SettingsFile);
                 Assert.Equal(HttpStatusCode.NotFound, _site.Get("/robots.txt").StatusCode);
                 Assert.Equal(HttpStatusCode.NotFound, _site.Get("/sitemap.xml").StatusCode);
-                var read = Post("GeneralSettingsApi/Initialize");
-                Assert.Equal("150", (string)Field(read, "maxDescriptionLength"));
-                Assert.False((bool)Field(read, "xmlSitemapEnabled"));
+                var read = _site.ApiPost("GeneralSettingsApi/Initialize");
+                Assert.Equal("150", (string)SiteFixture.Field(read, "maxDescriptionLength"));
+                Assert.False((bool)SiteFixture.Field(read, "xmlSitemapEnabled"));
             }
             finally
             {
@@ -79,18 +72,18 @@ namespace SEOChecker.Tests.Site
         [Fact]
         public void DomainSettingsGiveTheCanonicalDomainAndTheNotFoundPage()
         {
-            var settings = Get("DomainSettingsApi/Initialize?rootNodeId=1050");
-            Post("DomainSettingsApi/Save", SiteFixture.SetField(settings, "canonicalDomain", "http://www.example.com"));
+            var settings = _site.ApiGet("DomainSettingsApi/Initialize?rootNodeId=1050");
+            _site.ApiPost("DomainSettingsApi/Save", SiteFixture.SetField(settings, "canonicalDomain", "http://www.example.com"));
             var file = SettingsFile;
             var sitemap = SitemapUrls($"localhost:{_site.Port}");
             // Pages keep the meta data of their first rendering, so none is rendered under this domain.
-            Post("DomainSettingsApi/Save", SiteFixture.SetField(settings, "canonicalDomain", ""));
+            _site.ApiPost("DomainSettingsApi/Save", SiteFixture.SetField(settings, "canonicalDomain", ""));
             Assert.Contains("<canonicalDomain>www.example.com</canonicalDomain>", file);
             Assert.Contains("http://www.example.com/about-us/", sitemap);
 
-            var notFound = Field(settings, "notFoundSettings");
+            var notFound = SiteFixture.Field(settings, "notFoundSettings");
             notFound[0]["value"] = "1051";
-            Post("DomainSettingsApi/Save", SiteFixture.SetField(settings, "notFoundSettings", notFound));
+            _site.ApiPost("DomainSettingsApi/Save", SiteFixture.SetField(settings, "notFoundSettings", notFound));
             try
             {
                 var missing = _site.Get("/no-such-page/");
@@ -100,7 +93,7 @@ namespace SEOChecker.Tests.Site
             finally
             {
                 notFound[0]["value"] = "1056";
-                Post("DomainSettingsApi/Save", SiteFixture.SetField(settings, "notFoundSettings", notFound));
+                _site.ApiPost("DomainSettingsApi/Save", SiteFixture.SetField(settings, "notFoundSettings", notFound));
             }
         }
 
@@ -108,18 +101,18 @@ namespace SEOChecker.Tests.Site
         public void DocumentTypeSettingsGiveThePagesTheirSitemapDefaults()
         {
             XNamespace ns = "http://www.sitemaps.org/schemas/sitemap/0.9";
-            var settings = Get("DefinitionSettingsApi/Initialize?alias=page");
-            Post("DefinitionSettingsApi/Save", Select(Select(settings, "xmlSitemapPriority", "0.3"), "xmlSitemapChangeFrequency", "monthly"));
+            var settings = _site.ApiGet("DefinitionSettingsApi/Initialize?alias=page");
+            _site.ApiPost("DefinitionSettingsApi/Save", Select(Select(settings, "xmlSitemapPriority", "0.3"), "xmlSitemapChangeFrequency", "monthly"));
             try
             {
                 var products = XDocument.Parse(SiteFixture.Body(_site.Get("/sitemap.xml"))).Descendants(ns + "url").Single(u => u.Element(ns + "loc").Value.EndsWith("/products/"));
                 Assert.Equal("0.3", products.Element(ns + "priority").Value);
                 Assert.Equal("monthly", products.Element(ns + "changefreq").Value);
-                Assert.Equal("0.3", (string)Field(Get("DefinitionSettingsApi/Initialize?alias=page"), "xmlSitemapPriority")["selectedItem"]);
+                Assert.Equal("0.3", (string)SiteFixture.Field(_site.ApiGet("DefinitionSettingsApi/Initialize?alias=page"), "xmlSitemapPriority")["selectedItem"]);
             }
             finally
             {
-                Post("DefinitionSettingsApi/Save", Select(Select(settings, "xmlSitemapPriority", "0.5"), "xmlSitemapChangeFrequency", "weekly"));
+                _site.ApiPost("DefinitionSettingsApi/Save", Select(Select(settings, "xmlSitemapPriority", "0.5"), "xmlSitemapChangeFrequency", "weekly"));
             }
         }
 
@@ -127,21 +120,21 @@ namespace SEOChecker.Tests.Site
         public void PropertyListsSelectDeselectAndMoveTheDocumentTypesProperties()
         {
             Assert.Contains(JArray.Parse(SiteFixture.Body(_site.Get(Api + "PreValueApi/GetAllProperties", "admin"))), p => (string)p["value"] == "metaDescription");
-            var list = Get("PropertySelectorFieldApi/Initialize?alias=page");
+            var list = _site.ApiGet("PropertySelectorFieldApi/Initialize?alias=page");
             list["value"] = "title,@nodeName";
-            list = Post("PropertySelectorFieldApi/InitializeValue", list);
+            list = _site.ApiPost("PropertySelectorFieldApi/InitializeValue", list);
 
             list["selectItems"] = new JArray(list["availableProperties"].Where(p => (string)p["propertyAlias"] == "metaDescription"));
-            list = Post("PropertySelectorFieldApi/SelectItems", list);
+            list = _site.ApiPost("PropertySelectorFieldApi/SelectItems", list);
             Assert.Equal("title,@nodeName,metaDescription", (string)list["value"]);
             list["deselectItems"] = new JArray(list["selectedProperties"].Where(p => (string)p["propertyAlias"] == "metaDescription"));
-            list = Post("PropertySelectorFieldApi/MoveUp", list);
+            list = _site.ApiPost("PropertySelectorFieldApi/MoveUp", list);
             Assert.Equal("title,metaDescription,@nodeName", (string)list["value"]);
             list["deselectItems"] = new JArray(list["selectedProperties"].Where(p => (string)p["propertyAlias"] == "title"));
-            list = Post("PropertySelectorFieldApi/MoveDown", list);
+            list = _site.ApiPost("PropertySelectorFieldApi/MoveDown", list);
             Assert.Equal("metaDescription,title,@nodeName", (string)list["value"]);
             list["deselectItems"] = new JArray(list["selectedProperties"].Where(p => (string)p["propertyAlias"] == "title"));
-            list = Post("PropertySelectorFieldApi/DeSelectItems", list);
+            list = _site.ApiPost("PropertySelectorFieldApi/DeSelectItems", list);
             Assert.Equal("metaDescription,@nodeName", (string)list["value"]);
             Assert.Contains(list["availableProperties"], p => (string)p["propertyAlias"] == "title");
         }
@@ -149,13 +142,13 @@ namespace SEOChecker.Tests.Site
         [Fact]
         public void EmailSettingsGiveTheMailItsSubject()
         {
-            var settings = Get("EmailSettingsApi/Initialize?emailConfig=notification");
-            Post("EmailSettingsApi/Save", SiteFixture.SetField(settings, "emailSubject", "Weekly SEO report"));
+            var settings = _site.ApiGet("EmailSettingsApi/Initialize?emailConfig=notification");
+            _site.ApiPost("EmailSettingsApi/Save", SiteFixture.SetField(settings, "emailSubject", "Weekly SEO report"));
             try
             {
-                var notification = Get("SEOCheckerNotificationsApi/Initialize", "admin");
-                Field(notification, "days")["items"][0]["selected"] = true;
-                Post("SEOCheckerNotificationsApi/Save", notification);
+                var notification = _site.ApiGet("SEOCheckerNotificationsApi/Initialize", "admin");
+                SiteFixture.Field(notification, "days")["items"][0]["selected"] = true;
+                _site.ApiPost("SEOCheckerNotificationsApi/Save", notification);
                 _site.Get("/missing-for-the-report/");
                 SiteFixture.Run("mysql", "-u root seochecker -e \"UPDATE SEOChecker_Notifications SET NextRun = NOW() - INTERVAL 1 HOUR WHERE NotificationUser = 'admin'\"");
 
@@ -166,14 +159,14 @@ namespace SEOChecker.Tests.Site
             }
             finally
             {
-                Post("EmailSettingsApi/Save", SiteFixture.SetField(settings, "emailSubject", "SEO Checker notification"));
+                _site.ApiPost("EmailSettingsApi/Save", SiteFixture.SetField(settings, "emailSubject", "SEO Checker notification"));
             }
         }
 
         [Fact]
         public void UsersGetWhatThePermissionSettingsGrant()
         {
-            var settings = Get("PermissionSettingsApi/Initialize");
+            var settings = _site.ApiGet("PermissionSettingsApi/Initialize");
             var redirects = settings["permissionTypes"].SelectMany(t => t["roles"]).Single(r => (string)r["permissionType"] == "redirectmanagement");
             var domainSettings = _site.Get(Api + "DomainSettingsApi/Initialize?rootNodeId=1050", "editor");
             Assert.Equal(HttpStatusCode.Unauthorized, _site.Send(HttpMethod.Post, Api + "RedirectmanagementApi/Initialize", "editor").StatusCode);
@@ -181,7 +174,7 @@ namespace SEOChecker.Tests.Site
 
             redirects["hasAccess"] = true;
             settings["permissionTypes"].SelectMany(t => t["roles"]).Single(r => (string)r["permissionType"] == "settings")["hasAccess"] = true;
-            Post("PermissionSettingsApi/Save", settings);
+            _site.ApiPost("PermissionSettingsApi/Save", settings);
             try
             {
                 Assert.Contains("<role name=\"editor\" allowed=\"validation,redirectmanagement,issues,settings\" />", SettingsFile);
@@ -194,7 +187,7 @@ namespace SEOChecker.Tests.Site
             {
                 redirects["hasAccess"] = false;
                 settings["permissionTypes"].SelectMany(t => t["roles"]).Single(r => (string)r["permissionType"] == "settings")["hasAccess"] = false;
-                Post("PermissionSettingsApi/Save", settings);
+                _site.ApiPost("PermissionSettingsApi/Save", settings);
             }
         }
 
@@ -218,14 +211,14 @@ namespace SEOChecker.Tests.Site
         [Fact]
         public void AnUploadedLicenceFileIsRefused()
         {
-            JObject Upload(string name) => Post("SEOCheckerDashboardApi/ProcessLicense", JObject.Parse(SiteFixture.Body(_site.Send(HttpMethod.Post, Api + "FileUploadApi/Upload", "admin",
+            JObject Upload(string name) => _site.ApiPost("SEOCheckerDashboardApi/ProcessLicense", JObject.Parse(SiteFixture.Body(_site.Send(HttpMethod.Post, Api + "FileUploadApi/Upload", "admin",
                 new MultipartFormDataContent { { new StringContent("licence"), "folderName" }, { new ByteArrayContent(Encoding.UTF8.GetBytes("any licence text")), "file", name } }))));
 
             Assert.True((bool)Upload("licence.txt")["notificationStatus"]["isError"]);
             Upload("licence.lic");
             try
             {
-                var licence = Get("SEOCheckerLicenseInfoApi/LicenseInfo");
+                var licence = _site.ApiGet("SEOCheckerLicenseInfoApi/LicenseInfo");
                 Assert.True((bool)licence["licenseError"]);
                 Assert.Contains("could not be verified", (string)licence["licenseMessage"]);
                 var dashboard = _site.Get(Api + "SEOCheckerDashboardApi/Initialize", "admin");

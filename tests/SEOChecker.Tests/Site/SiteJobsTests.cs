@@ -22,8 +22,6 @@ namespace SEOChecker.Tests.Site
             _site = site;
         }
 
-        private static string Sql(string query) => SiteFixture.Run("mysql", $"-u root -N seochecker -e \"{query}\"").Trim();
-
         [Fact]
         public void RobotsTxtGivesTheDefaultBodyThenTheTextSavedForTheRoot()
         {
@@ -68,12 +66,12 @@ namespace SEOChecker.Tests.Site
             Assert.Equal(HttpStatusCode.NotFound, page.StatusCode);
             Assert.Contains("<h1>Page not found</h1>", SiteFixture.Body(page));
             Assert.Equal(HttpStatusCode.NotFound, media.StatusCode);
-            Assert.Equal("Media", Sql("SELECT ContentType FROM SEOChecker_PageNotFound WHERE Url = 'media/9999/logged-missing.png'"));
-            Assert.Equal("0", Sql("SELECT COUNT(*) FROM SEOChecker_PageNotFound WHERE Url = 'preview-missing-page'"));
+            Assert.Equal("Media", SiteFixture.Sql("SELECT ContentType FROM SEOChecker_PageNotFound WHERE Url = 'media/9999/logged-missing.png'"));
+            Assert.Equal("0", SiteFixture.Sql("SELECT COUNT(*) FROM SEOChecker_PageNotFound WHERE Url = 'preview-missing-page'"));
             // Hits after the first are counted in memory and written by the queue timer every minute.
-            for (var i = 0; i < 75 && Sql("SELECT TimesAccessed FROM SEOChecker_PageNotFound WHERE Url = 'logged-missing-page'") != "2"; i++)
+            for (var i = 0; i < 75 && SiteFixture.Sql("SELECT TimesAccessed FROM SEOChecker_PageNotFound WHERE Url = 'logged-missing-page'") != "2"; i++)
                 Thread.Sleep(1000);
-            Assert.Equal("2", Sql("SELECT TimesAccessed FROM SEOChecker_PageNotFound WHERE Url = 'logged-missing-page'"));
+            Assert.Equal("2", SiteFixture.Sql("SELECT TimesAccessed FROM SEOChecker_PageNotFound WHERE Url = 'logged-missing-page'"));
         }
 
         [Fact]

@@ -22,20 +22,13 @@ namespace SEOChecker.Tests.Site
             _site = site;
         }
 
-        private JObject Get(string path, string user = "admin") => JObject.Parse(SiteFixture.Body(_site.Get(Api + path, user)));
-
-        private JObject Post(string path, object body = null, string user = "admin")
-            => JObject.Parse(SiteFixture.Body(body == null ? _site.Send(HttpMethod.Post, Api + path, user) : _site.PostJson(Api + path, body, user)));
-
-        private static string Sql(string query) => SiteFixture.Run("mysql", $"-u root -N seochecker -e \"{query}\"").Trim();
-
         /// <summary>What the add-on's timer calls.</summary>
         private void Run() => Assert.Equal("ok", SiteFixture.Body(_site.Get("/umbraco/SEOChecker/SEOCheckerScheduleApi/Run")));
 
         private void Queue(int id, string name)
-            => Post("SEOCheckerValidateApi/Validate", SiteFixture.SetField(Get("SEOCheckerValidateApi/Initialize?id="), "rootNode", JObject.FromObject(new { id, name, contentType = "content" })));
+            => _site.ApiPost("SEOCheckerValidateApi/Validate", SiteFixture.SetField(_site.ApiGet("SEOCheckerValidateApi/Initialize?id="), "rootNode", JObject.FromObject(new { id, name, contentType = "content" })));
 
-        private JToken[] Issues(int documentId) => Post("ValidationIssuesApi/Initialize")["data"].Where(i => (int)i["documentId"] == documentId).ToArray();
+        private JToken[] Issues(int documentId) => _site.ApiPost("ValidationIssuesApi/Initialize")["data"].Where(i => (int)i["documentId"] == documentId).ToArray();
 
         private static JObject WithDays(JObject model, params int[] days)
         {
@@ -64,11 +57,11 @@ namespace SEOChecker.Tests.Site
         public void RunValidatesTheQueuedPageOverHttpAndEmptiesTheQueue()
         {
             Queue(1053, "Broken Links");
-            Assert.Contains(Post("SEOCheckerValidationQueueApi/Initialize", new { })["data"], e => (int)e["documentId"] == 1053);
+            Assert.Contains(_site.ApiPost("SEOCheckerValidationQueueApi/Initialize", new { })["data"], e => (int)e["documentId"] == 1053);
 
             Run();
 
-            Assert.Empty(Post("SEOCheckerValidationQueueApi/Initialize", new { })["data"]);
+            Assert.Empty(_site.ApiPost("SEOCheckerValidationQueueApi/Initialize", new { })["data"]);
             var issues = Issues(1053).Select(i => (string)i["errorDescription"]).ToList();
             Assert.Contains("[reportIssueBrokenLink_404]", issues);
             Assert.Contains("[reportIssueMissingAltOnImages]", issues);
@@ -78,11 +71,11 @@ namespace SEOChecker.Tests.Site
         public void ClearingTheQueueEmptiesIt()
         {
             Queue(1052, "Products");
-            var queue = Post("SEOCheckerValidationQueueApi/Initialize", new { });
+            var queue = _site.ApiPost("SEOCheckerValidationQueueApi/Initialize", new { });
 
-            Post("SEOCheckerValidationQueueApi/ClearValidationqueue", queue);
+            _site.ApiPost("SEOCheckerValidationQueueApi/ClearValidationqueue", queue);
 
-            Assert.Empty(Post("SEOCheckerValidationQueueApi/Initialize", new { })["data"]);
+            Assert.Empty(_site.ApiPost("SEOCheckerValidationQueueApi/Initialize", new { })["data"]);
         }
 
         [Fact]
@@ -91,19 +84,19 @@ namespace SEOChecker.Tests.Site
             Queue(1053, "Broken Links");
             Queue(1050, "Home");
             Run();
-            var list = Post("ValidationIssuesApi/Initialize");
+            var list = _site.ApiPost("ValidationIssuesApi/Initialize");
             list["filter"] = "broken links";
             list["setSortColumn"] = "errorDescription";
             list["paging"]["recordsPerPage"] = 2;
 
-            var page = Post("ValidationIssuesApi/Initialize", list);
+            var page = _site.ApiPost("ValidationIssuesApi/Initialize", list);
 
             Assert.Equal(Issues(1053).Length, (int)page["paging"]["recordCount"]);
             Assert.Equal(2, page["data"].Count());
             Assert.All(page["data"], i => Assert.Equal(1053, (int)i["documentId"]));
             Assert.True(string.CompareOrdinal((string)page["data"][0]["errorDescription"], (string)page["data"][1]["errorDescription"]) < 0);
             page["paging"]["currentPage"] = 2;
-            Assert.NotEmpty(Post("ValidationIssuesApi/Initialize", page)["data"]);
+            Assert.NotEmpty(_site.ApiPost("ValidationIssuesApi/Initialize", page)["data"]);
         }
 
         [Fact]
@@ -115,62 +108,62 @@ namespace SEOChecker.Tests.Site
             var ignored = issues[0];
             var deleted = issues[1];
 
-            var dialog = Post("DeleteValidationIssuesDialogApi/Initialize", new[] { ignored });
-            Post("DeleteValidationIssuesDialogApi/Delete", SiteFixture.SetField(dialog, "ignoreOption", true));
-            Post("DeleteValidationIssuesDialogApi/Delete", SiteFixture.SetField(Post("DeleteValidationIssuesDialogApi/Initialize", new[] { deleted }), "ignoreOption", false));
+            var dialog = _site.ApiPost("DeleteValidationIssuesDialogApi/Initialize", new[] { ignored });
+            _site.ApiPost("DeleteValidationIssuesDialogApi/Delete", SiteFixture.SetField(dialog, "ignoreOption", true));
+            _site.ApiPost("DeleteValidationIssuesDialogApi/Delete", SiteFixture.SetField(_site.ApiPost("DeleteValidationIssuesDialogApi/Initialize", new[] { deleted }), "ignoreOption", false));
 
             Assert.DoesNotContain(Issues(1053), i => (int)i["issueId"] == (int)ignored["issueId"]);
-            Assert.Contains(Post("ValidationIssuesApi/InitializeIgnoredIssues")["data"], i => (int)i["issueId"] == (int)ignored["issueId"]);
-            Assert.Equal("0", Sql($"SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE IssueId = {deleted["issueId"]}"));
+            Assert.Contains(_site.ApiPost("ValidationIssuesApi/InitializeIgnoredIssues")["data"], i => (int)i["issueId"] == (int)ignored["issueId"]);
+            Assert.Equal("0", SiteFixture.Sql($"SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE IssueId = {deleted["issueId"]}"));
 
-            Assert.False((bool)Post("ValidationIssuesApi/RemoveFromIgnoreList", new[] { ignored })["isError"]);
+            Assert.False((bool)_site.ApiPost("ValidationIssuesApi/RemoveFromIgnoreList", new[] { ignored })["isError"]);
             Assert.Contains(Issues(1053), i => (int)i["issueId"] == (int)ignored["issueId"]);
         }
 
         [Fact]
         public void RevalidatingAnIssueThePageNoLongerHasResolvesIt()
         {
-            Sql("INSERT INTO SEOChecker_ValidationIssues (DocumentID, ErrorCode, ValidatorAlias, ErrorDescription, Error, Template, Category, ValidationType, ErrorType, PropertyAlias, CrawlDate, `Ignore`) "
+            SiteFixture.Sql("INSERT INTO SEOChecker_ValidationIssues (DocumentID, ErrorCode, ValidatorAlias, ErrorDescription, Error, Template, Category, ValidationType, ErrorType, PropertyAlias, CrawlDate, `Ignore`) "
                 + "VALUES (1051, 'Fixed', 'Fixed', 'fixed since', 'Fixed', 'page', 'c', 'Content', 'Warning', '', NOW(), 0)");
             var issue = Issues(1051).Single(i => (string)i["errorDescription"] == "fixed since");
             issue["selected"] = true;
 
-            var dialog = Post("RevalidateIssuesDialogApi/Initialize", new[] { issue });
+            var dialog = _site.ApiPost("RevalidateIssuesDialogApi/Initialize", new[] { issue });
             for (var i = 0; i < 60 && !(bool)dialog["finished"]; i++)
-                dialog = Post("RevalidateIssuesDialogApi/Refresh", dialog);
+                dialog = _site.ApiPost("RevalidateIssuesDialogApi/Refresh", dialog);
 
             Assert.True((bool)dialog["finished"]);
-            Assert.Equal("1", Sql($"SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE IssueId = {issue["issueId"]} AND ResolvedDate IS NOT NULL"));
+            Assert.Equal("1", SiteFixture.Sql($"SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE IssueId = {issue["issueId"]} AND ResolvedDate IS NOT NULL"));
         }
 
         [Fact]
         public void ConfigurationValidationStoresTheSitesIssuesAndIgnoringOneHidesIt()
         {
-            var issues = Post("ConfigurationIssuesApi/Initialize")["data"];
+            var issues = _site.ApiPost("ConfigurationIssuesApi/Initialize")["data"];
 
             Assert.Equal(new[] { "[reportIssueLastUpdate]", "[reportIssueTrailingSlashValidator]", "[reportIssueTrimAspxValidator]", "[reportIssueWebsiteNotConfiguredForHost]" },
                 issues.Select(i => (string)i["title"]).OrderBy(t => t, StringComparer.Ordinal));
 
             var trailingSlash = issues.Single(i => (string)i["title"] == "[reportIssueTrailingSlashValidator]");
-            Post("DeleteConfigurationissuesDialogApi/Delete", Post("DeleteConfigurationissuesDialogApi/Initialize", new[] { trailingSlash }));
+            _site.ApiPost("DeleteConfigurationissuesDialogApi/Delete", _site.ApiPost("DeleteConfigurationissuesDialogApi/Initialize", new[] { trailingSlash }));
 
-            Assert.DoesNotContain(Post("ConfigurationIssuesApi/Initialize")["data"], i => (string)i["title"] == "[reportIssueTrailingSlashValidator]");
-            Assert.Contains(Post("ConfigurationIssuesApi/InitializeIgnoredissues")["data"], i => (int)i["issueId"] == (int)trailingSlash["issueId"]);
+            Assert.DoesNotContain(_site.ApiPost("ConfigurationIssuesApi/Initialize")["data"], i => (string)i["title"] == "[reportIssueTrailingSlashValidator]");
+            Assert.Contains(_site.ApiPost("ConfigurationIssuesApi/InitializeIgnoredissues")["data"], i => (int)i["issueId"] == (int)trailingSlash["issueId"]);
         }
 
         [Fact]
         public void ADueScheduledValidationQueuesItsPagesMovesOnAndMailsEachAddress()
         {
-            var model = WithDays(SiteFixture.SetField(SiteFixture.SetField(Get("SEOCheckerValidateApi/Initialize?id="), "scheduldTaskName", "Nightly"),
+            var model = WithDays(SiteFixture.SetField(SiteFixture.SetField(_site.ApiGet("SEOCheckerValidateApi/Initialize?id="), "scheduldTaskName", "Nightly"),
                 "notifyEmailAddress", "admin@localhost.localdomain,seo@localhost.localdomain"), 1, 2, 3, 4, 5, 6, 7);
             model["scheduledValidation"] = true;
-            var id = (int)Post("SEOCheckerValidateApi/SaveValidation", model)["id"];
-            Sql($"UPDATE SEOChecker_ScheduledValidation SET NextRun = NOW() - INTERVAL 1 HOUR WHERE Id = {id}");
+            var id = (int)_site.ApiPost("SEOCheckerValidateApi/SaveValidation", model)["id"];
+            SiteFixture.Sql($"UPDATE SEOChecker_ScheduledValidation SET NextRun = NOW() - INTERVAL 1 HOUR WHERE Id = {id}");
 
             Run();
 
-            Assert.Equal("1", Sql($"SELECT COUNT(*) FROM SEOChecker_ScheduledValidation WHERE Id = {id} AND NextRun > NOW() AND LastTimeExecuted IS NOT NULL"));
-            Assert.Contains(Post("SEOCheckerValidationQueueApi/Initialize", new { })["data"], e => (int)e["documentId"] == 1050);
+            Assert.Equal("1", SiteFixture.Sql($"SELECT COUNT(*) FROM SEOChecker_ScheduledValidation WHERE Id = {id} AND NextRun > NOW() AND LastTimeExecuted IS NOT NULL"));
+            Assert.Contains(_site.ApiPost("SEOCheckerValidationQueueApi/Initialize", new { })["data"], e => (int)e["documentId"] == 1050);
             Assert.Contains(_site.Mails("seo@localhost.localdomain"), m => m.Contains("Scheduled validation: Nightly") && m.Contains("Home (1050) was queued"));
             Assert.Contains(_site.Mails("admin@localhost.localdomain"), m => m.Contains("Scheduled validation: Nightly"));
         }
@@ -180,13 +173,13 @@ namespace SEOChecker.Tests.Site
         {
             Queue(1053, "Broken Links");
             Run();
-            Post("SEOCheckerNotificationsApi/Save", WithDays(Get("SEOCheckerNotificationsApi/Initialize", "editor"), 2), "editor");
-            Sql("UPDATE SEOChecker_Notifications SET NextRun = NOW() - INTERVAL 1 HOUR WHERE NotificationUser = 'editor'");
-            var validationIssues = (int)Post("ValidationIssuesApi/Initialize")["paging"]["recordCount"];
+            _site.ApiPost("SEOCheckerNotificationsApi/Save", WithDays(_site.ApiGet("SEOCheckerNotificationsApi/Initialize", "editor"), 2), "editor");
+            SiteFixture.Sql("UPDATE SEOChecker_Notifications SET NextRun = NOW() - INTERVAL 1 HOUR WHERE NotificationUser = 'editor'");
+            var validationIssues = (int)_site.ApiPost("ValidationIssuesApi/Initialize")["paging"]["recordCount"];
 
             Run();
 
-            Assert.Equal("1", Sql("SELECT COUNT(*) FROM SEOChecker_Notifications WHERE NotificationUser = 'editor' AND NextRun > NOW()"));
+            Assert.Equal("1", SiteFixture.Sql("SELECT COUNT(*) FROM SEOChecker_Notifications WHERE NotificationUser = 'editor' AND NextRun > NOW()"));
             Assert.Contains(_site.Mails("editor@localhost.localdomain"), m => m.Contains("SEO Checker notification for Editor") && m.Contains($"Validation issues: {validationIssues}<"));
         }
     }

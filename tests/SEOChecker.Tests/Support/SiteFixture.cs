@@ -75,6 +75,14 @@ namespace SEOChecker.Tests.Support
             return Directory.Exists(folder) ? Directory.GetFiles(folder).Select(File.ReadAllText).Where(m => m.Contains("To: " + to)).ToArray() : new string[0];
         }
 
+        /// <summary>Calls a back-office API controller of the add-on as the back office does, and reads its JSON answer.</summary>
+        public Newtonsoft.Json.Linq.JObject ApiGet(string path, string user = "admin")
+            => Newtonsoft.Json.Linq.JObject.Parse(Body(Get("/umbraco/backoffice/SEOChecker/" + path, user)));
+
+        /// <summary>Posts to a back-office API controller; without a body it posts nothing, as a first load does.</summary>
+        public Newtonsoft.Json.Linq.JObject ApiPost(string path, object body = null, string user = "admin")
+            => Newtonsoft.Json.Linq.JObject.Parse(Body(body == null ? Send(HttpMethod.Post, "/umbraco/backoffice/SEOChecker/" + path, user) : PostJson("/umbraco/backoffice/SEOChecker/" + path, body, user)));
+
         public static string Body(HttpResponseMessage response) => response.Content.ReadAsStringAsync().Result;
 
         /// <summary>Sets a field of a back-office page model, in its tab, as the screen does.</summary>
@@ -84,6 +92,13 @@ namespace SEOChecker.Tests.Support
                 property["value"] = value;
             return model;
         }
+
+        /// <summary>The value of a field of a back-office page model.</summary>
+        public static Newtonsoft.Json.Linq.JToken Field(Newtonsoft.Json.Linq.JObject model, string alias)
+            => model["tabs"].SelectMany(t => t["properties"]).Single(p => (string)p["alias"] == alias)["value"];
+
+        /// <summary>Runs a query on the example database and gives its output.</summary>
+        public static string Sql(string query) => Run("mysql", $"-u root -N seochecker -e \"{query}\"").Trim();
 
         public static string Run(string file, string arguments)
         {
