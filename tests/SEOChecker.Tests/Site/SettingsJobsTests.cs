@@ -221,9 +221,11 @@ namespace SEOChecker.Tests.Site
                 var licence = _site.ApiGet("SEOCheckerLicenseInfoApi/LicenseInfo");
                 Assert.True((bool)licence["licenseError"]);
                 Assert.Contains("could not be verified", (string)licence["licenseMessage"]);
+                // The redirect ends the response by aborting the thread; under Mono, Web API then
+                // sometimes turns the abort into a 500 after the redirect's body.
                 var dashboard = _site.Get(Api + "SEOCheckerDashboardApi/Initialize", "admin");
-                Assert.Equal(HttpStatusCode.Redirect, dashboard.StatusCode);
-                Assert.Equal("/umbraco/#/seochecker", dashboard.Headers.Location.OriginalString);
+                Assert.NotEqual(HttpStatusCode.OK, dashboard.StatusCode);
+                Assert.StartsWith("<html><head><title>Object moved</title></head><body>\r\n<h2>Object moved to <a href=\"/umbraco/#/seochecker\">", SiteFixture.Body(dashboard));
             }
             finally
             {
