@@ -12,7 +12,6 @@ namespace Umbraco.Core.Cache
         object Get(string key, Func<object> factory);
         void Clear();
         void Clear(string key);
-        void ClearByKey(string keyStartsWith);
     }
 
     public interface IAppPolicyCache : IAppCache
@@ -29,12 +28,6 @@ namespace Umbraco.Core.Cache
         public void Clear() => _items.Clear();
 
         public void Clear(string key) => _items.TryRemove(key, out _);
-
-        public void ClearByKey(string keyStartsWith)
-        {
-            foreach (var key in _items.Keys.Where(k => k.StartsWith(keyStartsWith)).ToList())
-                _items.TryRemove(key, out _);
-        }
     }
 
     public class AppCaches

@@ -15,9 +15,6 @@ namespace Umbraco.Core
         public static bool InvariantEquals(this string compare, string compareTo)
             => string.Equals(compare, compareTo, StringComparison.InvariantCultureIgnoreCase);
 
-        public static bool InvariantStartsWith(this string compare, string compareTo)
-            => compare.StartsWith(compareTo, StringComparison.InvariantCultureIgnoreCase);
-
         /// <summary>Replaces every occurrence of oldString, compared as comparisonType says.</summary>
         public static string Replace(this string source, string oldString, string newString, StringComparison comparisonType)
         {
@@ -165,7 +162,6 @@ namespace Umbraco.Core.IO
         IEnumerable<string> GetFiles(string path);
         IEnumerable<string> GetFiles(string path, string filter);
         void DeleteFile(string path);
-        bool FileExists(string path);
         string GetFullPath(string path);
     }
 
@@ -197,8 +193,6 @@ namespace Umbraco.Core.IO
             if (File.Exists(fullPath))
                 File.Delete(fullPath);
         }
-
-        public bool FileExists(string path) => File.Exists(GetFullPath(path));
     }
 }
 
@@ -208,7 +202,6 @@ namespace Umbraco.Core.Persistence.DatabaseAnnotations
     public class PrimaryKeyColumnAttribute : Attribute
     {
         public bool AutoIncrement { get; set; } = true;
-        public bool Clustered { get; set; } = true;
         public string Name { get; set; }
     }
 

@@ -409,8 +409,6 @@ namespace Umbraco.Core.Models.Editors
 
         public object Value { get; }
         public object DataTypeConfiguration { get; }
-        public Guid ContentKey { get; set; }
-        public Guid PropertyTypeKey { get; set; }
     }
 }
 

@@ -19,7 +19,6 @@ namespace Umbraco.Core.Services
         IContent Create(string name, int parentId, string contentTypeAlias, int userId = -1);
         void Save(IContent content, int userId = -1);
         void SaveAndPublish(IContent content, string culture = "*", int userId = -1);
-        void Unpublish(IContent content, string culture = "*", int userId = -1);
         void Move(IContent content, int parentId, int userId = -1);
         void MoveToRecycleBin(IContent content, int userId = -1);
         void Delete(IContent content, int userId = -1);

@@ -189,13 +189,11 @@ namespace Umbraco.Web.Actions
     public interface IAction
     {
         string Alias { get; }
-        char Letter { get; }
     }
 
     public class ActionDelete : IAction
     {
         public string Alias => "delete";
-        public char Letter => 'D';
     }
 }
 
@@ -345,7 +343,6 @@ namespace Umbraco.Web.HealthCheck
     public class HealthCheckAction
     {
         public string Alias { get; set; }
-        public Guid HealthCheckId { get; set; }
         public string Name { get; set; }
     }
 

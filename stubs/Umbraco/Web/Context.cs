@@ -105,8 +105,6 @@ namespace Umbraco.Web
         public IPublishedContent Content(Guid id) => _context()?.ContentCache.GetById(id);
 
         public IPublishedContent Media(int id) => _context()?.MediaCache.GetById(id);
-
-        public IEnumerable<IPublishedContent> ContentAtRoot() => _context()?.ContentCache.GetAtRoot() ?? Enumerable.Empty<IPublishedContent>();
     }
 
     public static class PublishedContentExtensions

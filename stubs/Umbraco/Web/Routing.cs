@@ -22,23 +22,8 @@ namespace Umbraco.Web.Routing
         public IPublishedContent PublishedContent { get; set; }
         public bool HasPublishedContent => PublishedContent != null;
         public bool Is404 { get; set; }
-        public int ResponseStatusCode { get; private set; } = 200;
-        public string RedirectUrl { get; private set; }
-        public bool IsRedirectPermanent { get; private set; }
 
-        public void SetIs404()
-        {
-            Is404 = true;
-            ResponseStatusCode = 404;
-        }
-
-        public void SetResponseStatus(int code) => ResponseStatusCode = code;
-
-        public void SetRedirectPermanent(string url)
-        {
-            RedirectUrl = url;
-            IsRedirectPermanent = true;
-        }
+        public void SetIs404() => Is404 = true;
     }
 
     public interface IContentFinder

@@ -58,8 +58,6 @@ namespace Umbraco.Web
             public object TryGetInstance(Type type) => _container.TryGetInstance(type);
         }
 
-        public static bool IsBooted => _components != null;
-
         public static void Boot()
         {
             lock (Lock)

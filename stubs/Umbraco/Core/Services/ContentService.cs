@@ -74,12 +74,6 @@ namespace Umbraco.Core.Services.Implement
             Published?.Invoke(this, new ContentPublishedEventArgs(new[] { content }));
         }
 
-        public void Unpublish(IContent content, string culture = "*", int userId = -1)
-        {
-            ContentStore.Save((ContentBase)content, ObjectTypes.Document, false);
-            PublishedSnapshot.Reset();
-        }
-
         /// <summary>Moves the page; Moved is raised while the published cache still has its old URL.</summary>
         public void Move(IContent content, int parentId, int userId = -1)
         {
