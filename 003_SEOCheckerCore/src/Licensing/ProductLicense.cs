@@ -9,7 +9,7 @@ namespace SEOChecker.Licensing
     /// Licence state of the add-on. Without a licence file the add-on runs as a trial, which only
     /// works for requests to this machine (localhost or a loopback address). A licence file cannot
     /// be verified by this build (it holds no key to check it with), so one that is present is
-    /// refused.
+    /// refused: it closes the section and unlocks nothing beyond the trial.
     /// </summary>
     public class ProductLicense
     {
@@ -49,12 +49,12 @@ namespace SEOChecker.Licensing
 
         public bool IsTrial()
         {
-            return !_hasLicenseFile;
+            return true;
         }
 
         public bool IsValid()
         {
-            return IsTrial() && IsLocalRequest();
+            return !_hasLicenseFile && IsLocalRequest();
         }
 
         public string GetInvalidLicenseMessage()

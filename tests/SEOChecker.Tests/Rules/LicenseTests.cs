@@ -1,4 +1,5 @@
 using System.IO;
+using SEOChecker.Core.Config;
 using SEOChecker.Licensing;
 using SEOChecker.Tests.Support;
 using Xunit;
@@ -34,7 +35,7 @@ namespace SEOChecker.Tests.Rules
         }
 
         [Fact]
-        public void LicenseFileIsRefused()
+        public void LicenseFileIsRefusedAndUnlocksNothingBeyondTheTrial()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(LicenseFile));
             File.WriteAllText(LicenseFile, "any licence text");
@@ -43,10 +44,12 @@ namespace SEOChecker.Tests.Rules
                 var license = ReadLicense();
                 TestSite.InRequest("http://localhost/", () =>
                 {
-                    Assert.False(license.IsTrial());
+                    Assert.True(license.IsTrial());
                     Assert.False(license.IsValid());
                     Assert.Contains("could not be verified", license.GetInvalidLicenseMessage());
                 });
+                TestSite.WriteConfig(Settings.Full);
+                Assert.False(Configuration.Triggers.TriggerOnPublish);
             }
             finally
             {

@@ -220,7 +220,8 @@ namespace SEOChecker.Tests.Site
             {
                 var licence = _site.ApiGet("SEOCheckerLicenseInfoApi/LicenseInfo");
                 Assert.True((bool)licence["licenseError"]);
-                Assert.Contains("could not be verified", (string)licence["licenseMessage"]);
+                Assert.True((bool)licence["trialLicense"]);
+                Assert.Contains("[reportIssueTrialModeDescription]", SiteFixture.Body(_site.Get(Api + "SEOCheckerApi/Validate?id=1051", "admin")));
                 // The redirect ends the response by aborting the thread; under Mono, Web API then
                 // sometimes turns the abort into a 500 after the redirect's body.
                 var dashboard = _site.Get(Api + "SEOCheckerDashboardApi/Initialize", "admin");
