@@ -232,7 +232,10 @@ namespace Umbraco.Web.Composing
 
         public static IFactory Factory { get; set; }
         public static ServiceContext Services { get; set; }
-        public static ILogger Logger { get; set; }
+        private static ILogger _logger;
+
+        /// <summary>The site's log file; like the host's, there before the boot too.</summary>
+        public static ILogger Logger => _logger ?? (_logger = new FileLogger(Umbraco.Core.IO.IOHelper.MapPath("~/App_Data/Logs/UmbracoTraceLog.txt", false)));
         public static DistributedCache DistributedCache { get; set; }
         public static IEnumerable<IDataEditor> DataEditors { get; set; } = Enumerable.Empty<IDataEditor>();
         public static IEnumerable<IPropertyValueConverter> PropertyValueConverters { get; set; } = Enumerable.Empty<IPropertyValueConverter>();

@@ -65,8 +65,7 @@ namespace Umbraco.Web
                 if (_components != null)
                     return;
 
-                var logger = new FileLogger(IOHelper.MapPath("~/App_Data/Logs/UmbracoTraceLog.txt", false));
-                Current.Logger = logger;
+                var logger = Current.Logger;
                 if (HostingEnvironment.IsHosted)
                     foreach (var file in Directory.GetFiles(HttpRuntime.BinDirectory, "*.dll"))
                         try { Assembly.Load(AssemblyName.GetAssemblyName(file)); } catch (Exception) { }

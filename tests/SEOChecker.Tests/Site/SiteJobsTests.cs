@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -56,7 +57,7 @@ namespace SEOChecker.Tests.Site
         }
 
         [Fact]
-        public void MissingPagesAndMediaAreLoggedAndCounted()
+        public void MissingPagesAndMediaAreLoggedAndCountedAndTheAddOnLogsTheirResolving()
         {
             var page = _site.Get("/logged-missing-page/");
             _site.Get("/logged-missing-page/");
@@ -68,6 +69,7 @@ namespace SEOChecker.Tests.Site
             Assert.Equal(HttpStatusCode.NotFound, media.StatusCode);
             Assert.Equal("Media", SiteFixture.Sql("SELECT ContentType FROM SEOChecker_PageNotFound WHERE Url = 'media/9999/logged-missing.png'"));
             Assert.Equal("0", SiteFixture.Sql("SELECT COUNT(*) FROM SEOChecker_PageNotFound WHERE Url = 'preview-missing-page'"));
+            Assert.Matches("DEBUG.*SEOChecker: Trying to resolve Uri '[^']*/logged-missing-page/'", File.ReadAllText(Path.Combine(_site.SiteDirectory, "App_Data", "Logs", "UmbracoTraceLog.txt")));
             // Hits after the first are counted in memory and written by the queue timer every minute.
             for (var i = 0; i < 75 && SiteFixture.Sql("SELECT TimesAccessed FROM SEOChecker_PageNotFound WHERE Url = 'logged-missing-page'") != "2"; i++)
                 Thread.Sleep(1000);
