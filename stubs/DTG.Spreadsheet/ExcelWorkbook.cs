@@ -25,9 +25,10 @@ namespace DTG.Spreadsheet
             Worksheets = new ExcelWorksheetCollection(workbook);
         }
 
-        public static string LicenseCode { get; private set; }
-
-        public static void SetLicenseCode(string licenseCode) => LicenseCode = licenseCode;
+        /// <summary>NPOI asks for no licence code, so the code is not kept.</summary>
+        public static void SetLicenseCode(string licenseCode)
+        {
+        }
 
         public ExcelWorksheetCollection Worksheets { get; }
 
@@ -126,7 +127,6 @@ namespace DTG.Spreadsheet
 
         public bool ShowHeadings
         {
-            get => _sheet.DisplayRowColHeadings;
             set => _sheet.DisplayRowColHeadings = value;
         }
     }
@@ -161,7 +161,6 @@ namespace DTG.Spreadsheet
 
         public object Value
         {
-            get => new DataFormatter().FormatCellValue(_cell);
             set => _cell.SetCellValue(value?.ToString());
         }
     }

@@ -16,14 +16,14 @@ namespace SEOChecker.Core.ContentFinder
       {
       }
       /// <summary>
-      /// Determins if the URL will be cached. If this is false the the handler is called every time
+      /// Determins if the URL will be cached. If this is false the finder is called every time
       /// </summary>
       public bool CacheUrl
       {
          get
          {
-            // Returning false keeps the result out of the URL cache, so Execute runs on every
-            // unknown address.
+            // Returning false keeps the result out of the URL cache, so TryFindContent runs on
+            // every unknown address.
             return false;
          }
       }
@@ -42,8 +42,8 @@ namespace SEOChecker.Core.ContentFinder
          // "/umbraco.aspx" all match the root path.
          if (UrlHelper.StripSlashesAndExtension(url).Equals(rootUrl, System.StringComparison.CurrentCultureIgnoreCase))
          {
-            // Redirect target always ends in a slash; returning false afterwards lets the
-            // remaining handlers in the chain run.
+            // Redirect target always ends in a slash; returning false afterwards leaves the
+            // request without content, so the redirect is what the visitor gets.
             HttpContext.Current.Response.RedirectPermanent(string.Format("/{0}/", rootUrl));
             return false;
          }
@@ -57,8 +57,8 @@ namespace SEOChecker.Core.ContentFinder
             if (notFoundPageConfig != null)
             {
                redirectIDvar = notFoundPageConfig.NodeId;
-               // Items.Add throws if the key is already present, so this relies on Execute running
-               // at most once per request.
+               // Items.Add throws if the key is already present, so this relies on TryFindContent
+               // running at most once per request.
                httpContext.Items.Add(SEOChecker.Core.Constants.HttpItems.SEONotFoundPageId, notFoundPageConfig.NodeId);
                // The configured node is the page to render.
                request.PublishedContent = request.UmbracoContext.ContentCache.GetById(notFoundPageConfig.NodeId);

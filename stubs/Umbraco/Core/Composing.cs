@@ -1,5 +1,5 @@
 // Stand-in for the Umbraco 8 host: composition, components and type scanning. The boot that uses
-// them is in Web/UmbracoApplication.cs.
+// them is in Web/Runtime.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Stand-in for the Umbraco 8 host: logging, IO, string and type helpers, UDIs, database
-// annotations, scoping and the health check base the add-on builds on.
+// annotations and scoping.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,7 +81,6 @@ namespace Umbraco.Core.Logging
     public interface ILogger
     {
         void Error(Type reporting, string message, Exception exception = null);
-        void Warn(Type reporting, string message);
         void Info(Type reporting, string message);
         void Debug(Type reporting, string message);
     }
@@ -89,7 +88,6 @@ namespace Umbraco.Core.Logging
     public static class LoggerExtensions
     {
         public static void Error<T>(this ILogger logger, string message, Exception exception = null) => logger.Error(typeof(T), message, exception);
-        public static void Warn<T>(this ILogger logger, string message) => logger.Warn(typeof(T), message);
         public static void Info<T>(this ILogger logger, string message) => logger.Info(typeof(T), message);
         public static void Debug<T>(this ILogger logger, string message) => logger.Debug(typeof(T), message);
     }
@@ -115,7 +113,6 @@ namespace Umbraco.Core.Logging
         }
 
         public void Error(Type reporting, string message, Exception exception = null) => Write("ERROR", reporting, message, exception);
-        public void Warn(Type reporting, string message) => Write("WARN", reporting, message);
         public void Info(Type reporting, string message) => Write("INFO", reporting, message);
         public void Debug(Type reporting, string message) => Write("DEBUG", reporting, message);
     }
@@ -128,7 +125,6 @@ namespace Umbraco.Core.IO
         public static string Data => "~/App_Data";
         public static string AppPlugins => "/App_Plugins";
         public static string Umbraco => "/umbraco";
-        public static string Config => "~/config";
     }
 
     public static class IOHelper
@@ -202,7 +198,6 @@ namespace Umbraco.Core.Persistence.DatabaseAnnotations
     public class PrimaryKeyColumnAttribute : Attribute
     {
         public bool AutoIncrement { get; set; } = true;
-        public string Name { get; set; }
     }
 
     public enum NullSettings
@@ -226,23 +221,6 @@ namespace Umbraco.Core.Persistence.DatabaseAnnotations
         }
 
         public int Length { get; }
-    }
-
-    public enum SpecialDbTypes
-    {
-        NTEXT,
-        NCHAR
-    }
-
-    [AttributeUsage(AttributeTargets.Property)]
-    public class SpecialDbTypeAttribute : Attribute
-    {
-        public SpecialDbTypeAttribute(SpecialDbTypes databaseType)
-        {
-            DatabaseType = databaseType;
-        }
-
-        public SpecialDbTypes DatabaseType { get; }
     }
 }
 

@@ -353,7 +353,6 @@ namespace Umbraco.Core.Models.Membership
     public interface IUserGroup : IReadOnlyUserGroup
     {
         void AddAllowedSection(string sectionAlias);
-        void RemoveAllowedSection(string sectionAlias);
     }
 
     public class UserGroup : IUserGroup
@@ -370,8 +369,6 @@ namespace Umbraco.Core.Models.Membership
             if (!_sections.Contains(sectionAlias))
                 _sections.Add(sectionAlias);
         }
-
-        public void RemoveAllowedSection(string sectionAlias) => _sections.Remove(sectionAlias);
     }
 
     public interface IUser
@@ -401,14 +398,12 @@ namespace Umbraco.Core.Models.Editors
     /// <summary>The value posted by the back office for one property.</summary>
     public class ContentPropertyData
     {
-        public ContentPropertyData(object value, object dataTypeConfiguration)
+        public ContentPropertyData(object value)
         {
             Value = value;
-            DataTypeConfiguration = dataTypeConfiguration;
         }
 
         public object Value { get; }
-        public object DataTypeConfiguration { get; }
     }
 }
 
@@ -434,12 +429,6 @@ namespace Umbraco.Core.Dashboards
         Grant,
         Deny,
         GrantBySection
-    }
-
-    public class AccessRule : IAccessRule
-    {
-        public AccessRuleType Type { get; set; }
-        public string Value { get; set; }
     }
 
     public interface IDashboard

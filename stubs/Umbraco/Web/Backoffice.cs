@@ -361,20 +361,6 @@ namespace Umbraco.Web.HealthCheck
     /// <summary>A check shown on the back office's health check dashboard.</summary>
     public abstract class HealthCheck
     {
-        protected HealthCheck()
-        {
-            var attribute = GetType().GetCustomAttribute<HealthCheckAttribute>();
-            Id = attribute?.Id ?? Guid.Empty;
-            Name = attribute?.Name;
-            Description = attribute?.Description;
-            Group = attribute?.Group;
-        }
-
-        public Guid Id { get; }
-        public string Name { get; }
-        public string Description { get; }
-        public string Group { get; }
-
         public abstract IEnumerable<HealthCheckStatus> GetStatus();
 
         public abstract HealthCheckStatus ExecuteAction(HealthCheckAction action);

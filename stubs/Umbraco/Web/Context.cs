@@ -60,14 +60,12 @@ namespace Umbraco.Web
 
     public class UmbracoContextReference : IDisposable
     {
-        public UmbracoContextReference(UmbracoContext umbracoContext, bool isRoot)
+        public UmbracoContextReference(UmbracoContext umbracoContext)
         {
             UmbracoContext = umbracoContext;
-            IsRoot = isRoot;
         }
 
         public UmbracoContext UmbracoContext { get; }
-        public bool IsRoot { get; }
 
         public void Dispose()
         {
@@ -274,9 +272,5 @@ namespace Umbraco.Web.Cache
         private ICacheRefresher Get(Guid id) => _refreshers.FirstOrDefault(r => r.RefresherUniqueId == id);
 
         public void RefreshAll(Guid refresherId) => Get(refresherId)?.RefreshAll();
-
-        public void Refresh(Guid refresherId, int id) => Get(refresherId)?.Refresh(id);
-
-        public void Remove(Guid refresherId, int id) => Get(refresherId)?.Remove(id);
     }
 }

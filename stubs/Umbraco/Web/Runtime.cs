@@ -198,11 +198,9 @@ namespace Umbraco.Web
 
         public UmbracoContextReference EnsureUmbracoContext(HttpContextBase httpContext = null)
         {
-            var current = Current.UmbracoContext;
-            if (current != null)
-                return new UmbracoContextReference(current, false);
-            Current.UmbracoContext = Create(httpContext);
-            return new UmbracoContextReference(Current.UmbracoContext, true);
+            if (Current.UmbracoContext == null)
+                Current.UmbracoContext = Create(httpContext);
+            return new UmbracoContextReference(Current.UmbracoContext);
         }
     }
 

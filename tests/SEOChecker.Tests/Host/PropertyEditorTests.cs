@@ -38,7 +38,7 @@ namespace SEOChecker.Tests.Host
 
                 var model = JObject.Parse(JsonConvert.SerializeObject(valueEditor.ToEditor(property, Current.Services.DataTypeService)));
                 edit(model);
-                stored = (string)valueEditor.FromEditor(new ContentPropertyData(model, dataType.Configuration), property.GetValue());
+                stored = (string)valueEditor.FromEditor(new ContentPropertyData(model), property.GetValue());
             });
             return stored;
         }
