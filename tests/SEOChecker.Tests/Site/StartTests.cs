@@ -27,6 +27,7 @@ namespace SEOChecker.Tests.Site
                 tables.Split('\n').Where(t => t.Length > 0).OrderBy(t => t));
             Assert.True(File.Exists(Path.Combine(_site.SiteDirectory, "App_Plugins", "SEOChecker", "config", "SEOChecker.config")));
             Assert.Contains("seochecker", SiteFixture.Run("mysql", "-u root -N -e \"SELECT app FROM seochecker.umbracoUserGroup2App WHERE userGroupId = 1\""));
+            Assert.True(int.Parse(XDocument.Load(Path.Combine(_site.SiteDirectory, "Config", "ClientDependency.config")).Root.Attribute("version").Value) > 1);
         }
 
         [Fact]
