@@ -173,10 +173,15 @@ namespace SEOChecker.DataTypes.Model
                 TwitterSnippetTitleTemplate = document.ParseTitleTemplate("@@seotitle@@", twitterTemplate); 
             }
 
-            // This replaces the Config built at the top of the constructor, so the ShowTitle,
-            // ShowImageUpload and ShowDescription values from the datatype are lost; the new
-            // config shows title and description and gives a false ShowImageUpload.
-            Config = new SEOCheckerSocialConfig(document?.SEOConfiguration);
+            // This replaces the Config built at the top of the constructor with one that carries
+            // the document type config, keeping the ShowTitle, ShowImageUpload and ShowDescription
+            // values from the datatype.
+            Config = new SEOCheckerSocialConfig(document?.SEOConfiguration)
+            {
+                ShowTitle = Config.ShowTitle,
+                ShowImageUpload = Config.ShowImageUpload,
+                ShowDescription = Config.ShowDescription
+            };
         }
         /// <summary>
         /// Culture is not written back here, unlike in SEOCheckerModel.GetValue.
