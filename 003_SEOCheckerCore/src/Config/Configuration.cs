@@ -103,7 +103,7 @@ namespace SEOChecker.Core.Config
         /// </summary>
         public static void UpdateDocumentType(DocumentTypeConfig documentTypeConfig)
         {
-            var documentTypes = GetDocumentTypesFromConfig();
+            var documentTypes = DocumentTypeConfiguration;
             lock (_lock)
             {
                 documentTypes.RemoveAll(d => d.DocumentTypeAlias.Equals(documentTypeConfig.DocumentTypeAlias, StringComparison.CurrentCultureIgnoreCase));
@@ -120,7 +120,7 @@ namespace SEOChecker.Core.Config
         /// </summary>
         public static void UpdateEmailConfig(EmailConfiguration emailConfig)
         {
-            var documentTypes = GetEmailConfigurationFromConfig();
+            var documentTypes = EmailConfiguration;
             lock (_lock)
             {
                 documentTypes.RemoveAll(d => d.Alias.Equals(emailConfig.Alias, StringComparison.CurrentCultureIgnoreCase));
@@ -137,7 +137,7 @@ namespace SEOChecker.Core.Config
         /// </summary>
         public static void UpdateRootNodeConfig(RootNodeConfig rootNodeConfig)
         {
-            var rootNodeConfigurations = GetRootNodeConfigurationFromConfig();
+            var rootNodeConfigurations = RootNodeConfiguration;
             lock (_lock)
             {
                 rootNodeConfigurations.RemoveAll(r => r.RootNodeId == rootNodeConfig.RootNodeId);
