@@ -8,8 +8,8 @@ namespace SEOChecker.Core.Extensions
     {
         public static bool ContainsError(this List<ConfigurationValidationError> errors,string errorCode)
         {
-            // SingleOrDefault throws if the same error code appears twice.
-            return errors.SingleOrDefault(e => e.ErrorCode == errorCode) != null;
+            // The same error code may appear more than once.
+            return errors.Any(e => e.ErrorCode == errorCode);
         }
     }
 }
