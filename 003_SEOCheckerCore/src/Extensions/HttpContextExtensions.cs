@@ -65,8 +65,8 @@ namespace SEOChecker.Core.Extensions
             context.Response.Clear();
             var contentBytes = Encoding.UTF8.GetBytes(content);
             // Checks the status already on the response, before it is overwritten with statusCode
-            // below.
-            if (context.Response.StatusCode == 404)
+            // below, and the status about to be set.
+            if (context.Response.StatusCode == 404 || statusCode == 404)
             {
                 // We must tell IIS to not try and handle the error, as we want to show our own body
                 context.Response.TrySkipIisCustomErrors = true;
