@@ -25,8 +25,8 @@ namespace SEOChecker.Core.Helpers
 
         public static string CombineAndMapPath(string path, string fileName)
         {
-            HttpContext.Current.Server.MapPath(path);
-            return Path.Combine(path, fileName);
+            var mappedPath = HttpContext.Current.Server.MapPath(path);
+            return Path.Combine(mappedPath, fileName);
         }
 
         public static bool IsReservedPath(string url)
