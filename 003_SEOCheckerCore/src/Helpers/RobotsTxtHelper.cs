@@ -17,7 +17,7 @@ namespace SEOChecker.Core.Helpers
             }
 
             defaultSb.AppendLine("User-Agent: *");
-            defaultSb.AppendLine("Allow: DependencyHandler.axd");
+            defaultSb.AppendLine("Allow: /DependencyHandler.axd");
             defaultSb.AppendLine("Disallow: /aspnet_client/");
             defaultSb.AppendLine("Disallow: /bin/");
             defaultSb.AppendLine("Disallow: /config/");
