@@ -15,7 +15,8 @@ namespace SEOChecker.Core.Helpers
         {
             // Membership in the admin group or access to the Settings section both count as admin.
             // GetBackOfficeUser returns null when no one is logged in.
-            return UmbracoUserHelper.GetBackOfficeUser().IsAdmin() || ValidateUserApp("settings");
+            var user = UmbracoUserHelper.GetBackOfficeUser();
+            return user != null && (user.IsAdmin() || ValidateUserApp("settings"));
         }
 
         /// <summary>
@@ -26,7 +27,7 @@ namespace SEOChecker.Core.Helpers
         /// <returns></returns>
         private static bool ValidateUserApp(string app)
         {
-            return UmbracoUserHelper.GetBackOfficeUser().AllowedSections.Any(uApp => uApp == app);
+            return UmbracoUserHelper.GetBackOfficeUser()?.AllowedSections.Any(uApp => uApp == app) == true;
         }
 
         /// <summary>
