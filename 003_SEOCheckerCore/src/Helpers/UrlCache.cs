@@ -17,10 +17,10 @@ namespace SEOChecker.Core.Helpers
         public RequestStatus GetRequestStatus(string url)
         {
             RequestStatus status = null;
-            // Reads are not locked, so a lookup can overlap an Add running on another thread.
-            if (Urls.ContainsKey(url))
+            // Reads take the same lock as Add, so a lookup cannot overlap an Add on another thread.
+            lock (_lock)
             {
-                status = Urls[url];
+                Urls.TryGetValue(url, out status);
             }
             return status;
         }
@@ -31,9 +31,10 @@ namespace SEOChecker.Core.Helpers
             {
                 // The first status recorded for a URL is kept, and later Adds for the same URL are
                 // ignored.
-                if (!Urls.ContainsKey(url))
+                Dictionary<string, RequestStatus> urls = Urls;
+                if (!urls.ContainsKey(url))
                 {
-                    Urls.Add(url, status);
+                    urls.Add(url, status);
                 }
             }
         }
@@ -47,15 +48,18 @@ namespace SEOChecker.Core.Helpers
         {
             get
             {
-                // A missing entry is replaced with a new empty dictionary. Two threads can each
-                // create one, and whichever is cached last wins.
-                Dictionary<string, RequestStatus> status = Caching.GetFromCache<Dictionary<string, RequestStatus>>(CachedUrlKey);
-                if (status == null)
+                // A missing entry is replaced with a new empty dictionary. This is done under the
+                // lock, so only one thread creates and caches it.
+                lock (_lock)
                 {
-                    status = new Dictionary<string, RequestStatus>();
-                    Caching.AddToCache(status, CachedUrlKey);
+                    Dictionary<string, RequestStatus> status = Caching.GetFromCache<Dictionary<string, RequestStatus>>(CachedUrlKey);
+                    if (status == null)
+                    {
+                        status = new Dictionary<string, RequestStatus>();
+                        Caching.AddToCache(status, CachedUrlKey);
+                    }
+                    return status;
                 }
-                return status;
             }
         }
     }
