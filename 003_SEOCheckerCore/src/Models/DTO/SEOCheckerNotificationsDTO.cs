@@ -5,10 +5,10 @@ using Umbraco.Core.Persistence.DatabaseAnnotations;
 namespace SEOChecker.Core.Models.DTO
 {
     /// <summary>
-    /// The declared primary key name does not match the Id column below.
+    /// The declared primary key name matches the Id column below.
     /// </summary>
     [TableName("SEOChecker_Notifications")]
-    [PrimaryKey("UrlHistoryId")]
+    [PrimaryKey("Id")]
     [ExplicitColumns]
     public class SEOCheckerNotificationsDTO
     {
