@@ -13,7 +13,7 @@ namespace SEOChecker.Core.Providers.LogProvider
     {
         private static readonly object _lock = new object();
 
-        private static List<ILoggingProvider> _providers;
+        private static volatile List<ILoggingProvider> _providers;
 
         public static void AddDebug<T>(string message)
         {
@@ -46,10 +46,14 @@ namespace SEOChecker.Core.Providers.LogProvider
                 {
                     lock (_lock)
                     {
-                        _providers = new List<ILoggingProvider>();
-                        var foundProviders = TypeFinder.FindClassesOfType<ILoggingProvider>();
-                        foreach (var providerType in foundProviders)
-                            _providers.Add(System.Activator.CreateInstance(providerType) as ILoggingProvider);
+                        if (_providers == null)
+                        {
+                            var providers = new List<ILoggingProvider>();
+                            var foundProviders = TypeFinder.FindClassesOfType<ILoggingProvider>();
+                            foreach (var providerType in foundProviders)
+                                providers.Add(System.Activator.CreateInstance(providerType) as ILoggingProvider);
+                            _providers = providers;
+                        }
                     }
                 }
                 return _providers;
