@@ -14,7 +14,7 @@ namespace SEOChecker.Core.Providers.RequestProvider
     {
         private readonly object _lock = new object();
 
-        private List<INotFoundRequestProvider> _providers;
+        private volatile List<INotFoundRequestProvider> _providers;
 
         public bool IgnoreRequest(IContextInfo contextInfo)
         {
@@ -32,10 +32,14 @@ namespace SEOChecker.Core.Providers.RequestProvider
                 {
                     lock (_lock)
                     {
-                        _providers = new List<INotFoundRequestProvider>();
-                        var foundProviders = TypeFinder.FindClassesOfType<INotFoundRequestProvider>();
-                        foreach (var providerType in foundProviders)
-                            _providers.Add(System.Activator.CreateInstance(providerType) as INotFoundRequestProvider);
+                        if (_providers == null)
+                        {
+                            var providers = new List<INotFoundRequestProvider>();
+                            var foundProviders = TypeFinder.FindClassesOfType<INotFoundRequestProvider>();
+                            foreach (var providerType in foundProviders)
+                                providers.Add(System.Activator.CreateInstance(providerType) as INotFoundRequestProvider);
+                            _providers = providers;
+                        }
                     }
                 }
                 return _providers;
