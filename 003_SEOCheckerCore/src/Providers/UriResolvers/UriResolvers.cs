@@ -12,7 +12,7 @@ namespace SEOChecker.Core.Providers.UriResolvers
     {
         private readonly object _lock = new object();
 
-        private List<IUriResolver> _providers;
+        private volatile List<IUriResolver> _providers;
 
         public Uri ResolveUri(Uri uri)
         {
@@ -35,12 +35,16 @@ namespace SEOChecker.Core.Providers.UriResolvers
                 {
                     lock (_lock)
                     {
-                        _providers = new List<IUriResolver>();
-                        var foundProviders = TypeFinder.FindClassesOfType<IUriResolver>();
-                        foreach (var providerType in foundProviders)
-                            _providers.Add(System.Activator.CreateInstance(providerType) as IUriResolver);
+                        if (_providers == null)
+                        {
+                            var providers = new List<IUriResolver>();
+                            var foundProviders = TypeFinder.FindClassesOfType<IUriResolver>();
+                            foreach (var providerType in foundProviders)
+                                providers.Add(System.Activator.CreateInstance(providerType) as IUriResolver);
 
-                        _providers.Sort((p1, p2) => p1.Prio.CompareTo(p2.Prio));
+                            providers.Sort((p1, p2) => p1.Prio.CompareTo(p2.Prio));
+                            _providers = providers;
+                        }
                     }
                 }
                 return _providers;
