@@ -50,7 +50,7 @@ namespace SEOChecker.Core.Repository.ContentIssues
 
             foreach (var item in result)
             {
-                // ErrorDescription is not copied here, so callers of this overload get it unset.
+                // ErrorDescription is copied here as well, matching the other overload.
                 returnValues.Add(new ContentValidationError(item.IssueId)
                 {
                     DocumentID = item.DocumentID,
@@ -59,6 +59,7 @@ namespace SEOChecker.Core.Repository.ContentIssues
                     ErrorCode = item.ErrorCode,
                     ValidatorAlias = item.ValidatorAlias,
                     Error = item.Error,
+                    ErrorDescription = item.ErrorDescription,
                 });
             }
             return returnValues;
