@@ -82,6 +82,7 @@ namespace SEOChecker.Tests.Site
 
             Assert.Equal("edit%20me%20%26%20more", SiteFixture.Sql($"SELECT Url FROM SEOChecker_PageNotFound WHERE NotFoundId = {id}"));
             Assert.Equal("/products/", _site.Get("/edit%20me%20%26%20more/").Headers.Location.OriginalString);
+            Assert.Equal(HttpStatusCode.NotFound, _site.Get("/edit%20me%20%26%20more/child/").StatusCode);
             var toNode = SiteFixture.SetField(_site.ApiGet("EditRedirectsDialogApi/Initialize?id=" + id), "redirectToNode", JObject.FromObject(new { id = 1051, name = "", contentType = "content" }));
             _site.ApiPost("EditRedirectsDialogApi/Save", SiteFixture.SetField(toNode, "redirectToUrl", null));
             Assert.Equal("/about-us/", _site.Get("/edit%20me%20%26%20more/").Headers.Location.OriginalString);

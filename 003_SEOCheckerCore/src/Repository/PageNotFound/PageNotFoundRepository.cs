@@ -112,6 +112,10 @@ namespace SEOChecker.Core.Repository.PageNotFound
                 {
                     result = Get(uri.GetParentFolder(), wildCardSearch: true);
                 }
+                else
+                {
+                    result = null;
+                }
             }
             else if (result == null)
             {
