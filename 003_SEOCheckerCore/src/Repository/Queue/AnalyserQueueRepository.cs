@@ -90,15 +90,14 @@ namespace SEOChecker.Core.Repository.Queue
             if (includeChildren)
             {
                 var parentDocument = ContextHelper.UmbracoHelper.Content(documentID);
-                // Descendant paths begin with the parent's path, so the prefix match also includes
-                // the parent node itself.
-                path = string.Format("{0}%", parentDocument.Path);
-                sql.Append(" WHERE path like @0  ");
+                // Descendant paths begin with the parent's path and a separator; the parent node
+                // itself is matched by its id.
+                path = string.Format("{0},%", parentDocument.Path);
+                sql.Append(" WHERE (path like @0 OR umbracoNode.id = @1)  ");
             }
             else
             {
-                // Both parameters are always passed; @0 is used only for the subtree branch and @1
-                // only for a single node.
+                // Both parameters are always passed; @0 is used only for the subtree branch.
                 sql.Append(" WHERE umbracoNode.id =  @1 ");
             }
 
@@ -197,14 +196,15 @@ namespace SEOChecker.Core.Repository.Queue
 
                     }
 
-                    // If anything outside the per-item catch throws, InProgress stays true and
-                    // later calls skip processing.
+                    // If anything outside the per-item catch throws, the outer catch resets
+                    // InProgress.
                     InProgress = false;
                 }
             }
             catch (Exception ex)
             {
                 Logging.AddError<AnalyserQueueRepository>("Error in analyser queue module", ex);
+                InProgress = false;
             }
             finally
             {
@@ -238,14 +238,23 @@ namespace SEOChecker.Core.Repository.Queue
                 };
                 ExecutePageValidation(info);
             }
-            catch 
+            catch (Exception ex)
             {
+                Logging.AddError<AnalyserQueueRepository>("Error validating page issues", ex);
+                lock (_lock)
+                {
+                    _pageQueueInfo.Add(new PageQueueInfo { ActionId = actionId, Message = "DONE" });
+                }
+                SingleTon<AnalyserQueueRepository>.Instance.PublishInProgress = false;
             }
         }
 
         public bool PageValidationstarted(Guid actionId)
         {
-            return _pageQueueInfo.Any(v => v.ActionId == actionId);
+            lock (_lock)
+            {
+                return _pageQueueInfo.Any(v => v.ActionId == actionId);
+            }
         }
 
         private void ExecutePageValidation(ValidationInfo model)
@@ -263,7 +272,10 @@ namespace SEOChecker.Core.Repository.Queue
                 {
                     // The last message per action id is the page currently being validated;
                     // GetLastExecutedAction reads it for progress.
-                    _pageQueueInfo.Add(new PageQueueInfo { ActionId = model.Id, Message = item.DocumentName });
+                    lock (_lock)
+                    {
+                        _pageQueueInfo.Add(new PageQueueInfo { ActionId = model.Id, Message = item.DocumentName });
+                    }
                     try {
                         DocumentValidator.Validate(item.DocumentId, context, true);
                     }
@@ -277,8 +289,8 @@ namespace SEOChecker.Core.Repository.Queue
                     // All progress entries for this action are dropped, then a single "DONE" entry
                     // remains as the final state.
                     _pageQueueInfo.RemoveAll(p => p.ActionId == model.Id);
+                    _pageQueueInfo.Add(new PageQueueInfo { ActionId = model.Id, Message = "DONE" });
                 }
-                _pageQueueInfo.Add(new PageQueueInfo { ActionId = model.Id, Message = "DONE" });
                 SingleTon<AnalyserQueueRepository>.Instance.PublishInProgress = false;
 
             }
@@ -334,7 +346,11 @@ namespace SEOChecker.Core.Repository.Queue
         {
             // The most recent entry is the current state of the action; an unknown id gives an
             // empty string.
-            var value = _pageQueueInfo.LastOrDefault(p => p.ActionId == actionId);
+            PageQueueInfo value;
+            lock (_lock)
+            {
+                value = _pageQueueInfo.LastOrDefault(p => p.ActionId == actionId);
+            }
             if (value!=null)
             {
                 return value.Message;
