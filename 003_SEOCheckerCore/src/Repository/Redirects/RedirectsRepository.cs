@@ -96,7 +96,7 @@ namespace SEOChecker.Core.Repository.Redirects
 
             // A broken link has DocumentId 0 and an empty RedirectUrl. When ignored is false, a
             // null Ignore counts as not ignored.
-            var sql = Sql.Builder.Append(@"SELECT * FROM SEOChecker_PageNotFound WHERE( [Ignore] =@0  OR [Ignore] is null ) AND DocumentId  = 0  and RedirectUrl ='' ".ParseEscapedColumns(), ignored);
+            var sql = Sql.Builder.Append((ignored ? @"SELECT * FROM SEOChecker_PageNotFound WHERE( [Ignore] =@0 ) AND DocumentId  = 0  and RedirectUrl ='' " : @"SELECT * FROM SEOChecker_PageNotFound WHERE( [Ignore] =@0  OR [Ignore] is null ) AND DocumentId  = 0  and RedirectUrl ='' ").ParseEscapedColumns(), ignored);
 
             if ((includeContent && !includeMedia) || (includeMedia && !includeContent))
             {
