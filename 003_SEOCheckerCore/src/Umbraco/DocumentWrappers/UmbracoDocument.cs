@@ -94,9 +94,13 @@ namespace SEOChecker.Core.Umbraco.DocumentWrappers
             }
             else
 			{
-                // Unlike the per-culture branch, this relative-URL entry holds a canonical URL,
-                // and no entry goes into the variant list.
+                // As in the per-culture branch, a relative entry and a canonical entry are added.
                 _languageRelativeUrls.Add(new LanguageVariantUrl
+                {
+                    IsoCode = null,
+                    Url = UrlHelper.NiceRelativeUmbracoUrl(doc.Id, null)
+                });
+                _languageVariantUrls.Add(new LanguageVariantUrl
                 {
                     IsoCode = null,
                     Url = GetCanonicalUrl(UrlHelper.NiceRelativeUmbracoUrl(doc.Id, null))
