@@ -107,14 +107,18 @@ namespace SEOChecker.Tests.Site
             var issues = Issues(1053);
             var ignored = issues[0];
             var deleted = issues[1];
+            var unselected = issues[2];
+            ignored["selected"] = true;
+            deleted["selected"] = true;
 
             var dialog = _site.ApiPost("DeleteValidationIssuesDialogApi/Initialize", new[] { ignored });
             _site.ApiPost("DeleteValidationIssuesDialogApi/Delete", SiteFixture.SetField(dialog, "ignoreOption", true));
-            _site.ApiPost("DeleteValidationIssuesDialogApi/Delete", SiteFixture.SetField(_site.ApiPost("DeleteValidationIssuesDialogApi/Initialize", new[] { deleted }), "ignoreOption", false));
+            _site.ApiPost("DeleteValidationIssuesDialogApi/Delete", SiteFixture.SetField(_site.ApiPost("DeleteValidationIssuesDialogApi/Initialize", new[] { deleted, unselected }), "ignoreOption", false));
 
             Assert.DoesNotContain(Issues(1053), i => (int)i["issueId"] == (int)ignored["issueId"]);
             Assert.Contains(_site.ApiPost("ValidationIssuesApi/InitializeIgnoredIssues")["data"], i => (int)i["issueId"] == (int)ignored["issueId"]);
             Assert.Equal("0", SiteFixture.Sql($"SELECT COUNT(*) FROM SEOChecker_ValidationIssues WHERE IssueId = {deleted["issueId"]}"));
+            Assert.Contains(Issues(1053), i => (int)i["issueId"] == (int)unselected["issueId"]);
 
             Assert.False((bool)_site.ApiPost("ValidationIssuesApi/RemoveFromIgnoreList", new[] { ignored })["isError"]);
             Assert.Contains(Issues(1053), i => (int)i["issueId"] == (int)ignored["issueId"]);

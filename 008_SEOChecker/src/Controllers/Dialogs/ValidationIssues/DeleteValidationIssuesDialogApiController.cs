@@ -41,7 +41,12 @@ namespace SEOChecker.Controllers.Dialogs.ValidationIssues
         {
             foreach (var item in model.SelectedItems)
             {
-                // The dialog's ignore option chooses for every item whether it is ignored, and
+                if (!item.Selected)
+                {
+                    continue;
+                }
+
+                // The dialog's ignore option chooses for every selected item whether it is ignored, and
                 // kept, or deleted.
                 if (model.IgnoreOption)
                 {
