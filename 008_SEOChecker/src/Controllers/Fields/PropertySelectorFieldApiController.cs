@@ -120,9 +120,8 @@ namespace SEOChecker.Controllers.Fields
             {
                 var index = model.SelectedProperties.FindIndex(i => i.PropertyId.Equals(item.PropertyId));
 
-                // An item not found gives -1, which passes this test and is swapped with the first
-                // entry.
-                if (index < model.SelectedProperties.Count - 1)
+                // The last item cannot move down, and an item not found gives -1 and is skipped.
+                if (index >= 0 && index < model.SelectedProperties.Count - 1)
                 {
                     SwapItem(model.SelectedProperties, index + 1, index);
                 }
