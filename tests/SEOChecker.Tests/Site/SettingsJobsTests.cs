@@ -73,6 +73,8 @@ namespace SEOChecker.Tests.Site
         public void DomainSettingsGiveTheCanonicalDomainAndTheNotFoundPage()
         {
             var settings = _site.ApiGet("DomainSettingsApi/Initialize?rootNodeId=1050");
+            _site.ApiPost("DomainSettingsApi/Save", SiteFixture.SetField(settings, "canonicalDomain", "https://www.example.com"));
+            Assert.Contains("<canonicalDomain>www.example.com</canonicalDomain>", SettingsFile);
             _site.ApiPost("DomainSettingsApi/Save", SiteFixture.SetField(settings, "canonicalDomain", "http://www.example.com"));
             var file = SettingsFile;
             var sitemap = SitemapUrls($"localhost:{_site.Port}");

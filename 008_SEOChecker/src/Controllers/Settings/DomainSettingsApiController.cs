@@ -73,7 +73,7 @@ namespace SEOChecker.Controllers.Settings
 			try
 			{
 
-				model.CanonicalDomain = model.CanonicalDomain.ReplaceCaseInsensitive("http://", string.Empty).Trim();
+				model.CanonicalDomain = model.CanonicalDomain.ReplaceCaseInsensitive("http://", string.Empty).ReplaceCaseInsensitive("https://", string.Empty).Trim();
 
 				var rootNode = new RootNodeConfig
 				{
