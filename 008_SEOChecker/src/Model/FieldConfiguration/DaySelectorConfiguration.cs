@@ -40,12 +40,15 @@ namespace SEOChecker.Model.FieldConfiguration
          {
             {
                "items", preVals.ToDictionary(x => x.Id,
-                                           x => new object() as IDictionary<string, object>)
+                                           x => new Dictionary<string, object>
+                                                {
+                                                   { "value", x.Value },
+                                                   { "sortOrder", x.SortOrder }
+                                                } as IDictionary<string, object>)
             }
          };
 
-         // Each option id maps to null, since new object() is not an IDictionary and the as cast
-         // yields null.
+         // Each option id maps to its label and its day number.
          return config;
       }
    }
