@@ -192,9 +192,9 @@ namespace SEOChecker.Trees
       {
          var menu = new MenuItemCollection();
          // Only nodes whose id begins with the scheduled-validation format get a Delete item;
-         // every other node gets an empty menu. This prefix test matches only if the format text
-         // itself starts with the same characters as the formatted ids.
-         if (id.AsString().StartsWith(Constants.ScheduledValidationNodeFormat))
+         // every other node gets an empty menu. The prefix is the format text before its first
+         // placeholder.
+         if (id.AsString().StartsWith(Constants.ScheduledValidationNodeFormat.Split('{')[0]))
             menu.Items.Add<ActionDelete>(Services.TextService.Localize(string.Format(Constants.DeleteMenuItemAlias, ActionDelete.Instance.Alias)), true);
 
          return menu;
