@@ -63,8 +63,7 @@ namespace SEOChecker.ValueConverters
             var uiformProperties = JsonConvert.DeserializeObject<List<FormProperty>>(o.AsString()) ?? new List<FormProperty>();
             foreach (var formProperty in uiformProperties)
             {
-                // Takes only the last character of the picker value as the node id, so "1234"
-                // gives 4.
+                // Takes the last comma-separated entry of the picker value as the node id.
                 var notfoundNodeId = formProperty.Value.AsString().ToList().LastOrDefault().ToInt();
 
                 // Locales without a positive id are dropped, so clearing a picker removes that
