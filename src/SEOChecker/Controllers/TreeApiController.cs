@@ -4,6 +4,7 @@ using Umbraco.Core;
 using Umbraco.Web.Mvc;
 using Umbraco.Web.WebApi;
 
+using SEOChecker.Core.MVC.Attributes;
 using SEOChecker.Core.Repository.ScheduledTasks;
 using SEOChecker.Licensing;
 using SEOChecker.Model;
@@ -14,6 +15,7 @@ namespace SEOChecker.Controllers
     /// Api controller for the tree
     /// </summary>
     [PluginController("SEOChecker")]
+    [SEOCheckerAuthorize("validation")]
     public class TreeApiController : UmbracoAuthorizedApiController
     {
         /// <summary>

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using SEOChecker.Tests.Support;
@@ -42,6 +43,23 @@ namespace SEOChecker.Tests.Site
             _site.ApiPost("SEOCheckerValidateApi/SaveValidation", model);
             var node = JArray.Parse(SiteFixture.Body(_site.Get("/umbraco/backoffice/seochecker/SEOCheckerTree/GetNodes?id=SEOCheckerValidation", "admin")))
                 .Single(n => (string)n["Name"] == "Weekly");
+            var task = SiteFixture.Sql("SELECT Id FROM SEOChecker_ScheduledValidation WHERE TaskName = 'Weekly'");
+            SiteFixture.Sql($"UPDATE SEOChecker_ScheduledValidation SET ValidationRoot = 99999 WHERE Id = {task}");
+            Assert.Null((int?)_site.ApiGet("SEOCheckerValidateApi/Initialize?id=" + task)["RootNode"]["id"]);
+
+            var permissions = _site.ApiGet("PermissionSettingsApi/Initialize");
+            var validation = permissions["permissionTypes"].SelectMany(t => t["roles"]).Single(r => (string)r["permissionType"] == "validation");
+            validation["hasAccess"] = false;
+            _site.ApiPost("PermissionSettingsApi/Save", permissions);
+            try
+            {
+                Assert.Equal(HttpStatusCode.Unauthorized, _site.Get(Api + "TreeApi/DeleteTreeNode?id=" + (string)node["Id"], "editor").StatusCode);
+            }
+            finally
+            {
+                validation["hasAccess"] = true;
+                _site.ApiPost("PermissionSettingsApi/Save", permissions);
+            }
 
             _site.Get(Api + "TreeApi/DeleteTreeNode?id=" + (string)node["Id"], "admin");
 

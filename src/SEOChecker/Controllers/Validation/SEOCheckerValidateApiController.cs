@@ -44,8 +44,8 @@ namespace SEOChecker.Controllers.Validation
         }
 
         /// <summary>
-        /// Maps a stored task onto the UI model. If no content exists for task.ValidationRoot, node
-        /// is null and reading node.Id throws.
+        /// Maps a stored task onto the UI model. If no content exists for task.ValidationRoot, no
+        /// root page is selected.
         /// </summary>
         private static ValidateUIModel InitializeDBModel(int id)
         {
@@ -56,8 +56,8 @@ namespace SEOChecker.Controllers.Validation
             // The days must be added before SetSelected below, which marks the stored days.
             m.Days.AddDays();
             m.IncludeChildren = task.IncludeChilderen;
-            m.RootNode.Id = node.Id;
-            m.RootNode.Name = node.Name;
+            m.RootNode.Id = node?.Id;
+            m.RootNode.Name = node?.Name;
             m.RootNode.ContentType = ContentTypeEnum.Content;
             m.NotifyEmailAddress = task.NotificationEmailAddress;
             m.Id = id;
