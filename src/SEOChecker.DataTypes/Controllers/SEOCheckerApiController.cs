@@ -68,8 +68,8 @@ namespace SEOChecker.DataTypes.Controllers
         [HttpPost]
         public RedirectSavedModel SaveRedirect(RedirectModel model)
         {
-            // The model has no domain or query string, so those stay empty; AsString turns the
-            // values into strings before the existence check and save.
+            // A domain or query string left out stays empty; AsString turns the values into
+            // strings before the existence check and save.
             var redirect = new RedirectInfo(model.NotFoundId);
 
             redirect.DocumentID = model.DocumentID;
@@ -77,8 +77,8 @@ namespace SEOChecker.DataTypes.Controllers
             // absolute URL compares equal in Exists.
             redirect.Url = model.Url.AsString().EnsureRelativeUrl().EnsureFirstSlash();
             redirect.ContentType = Core.Entities.ContentTypeEnum.Content;
-            redirect.Domain = redirect.Domain.AsString();
-            redirect.QueryString = redirect.QueryString.AsString();
+            redirect.Domain = model.Domain.AsString();
+            redirect.QueryString = model.QueryString.AsString();
             redirect.RedirectUrl = model.RedirectUrl.AsString();
             
 

@@ -30,14 +30,18 @@ namespace SEOChecker.Tests.Site
             var again = Save(new { url = "/old-products/", documentID = 1052 });
             var noUrl = Save(new { url = "", documentID = 1052 });
             var noTarget = Save(new { url = "/nowhere/", documentID = 0 });
+            var withQuery = Save(new { url = "/old-products/", documentID = 1052, domain = "localhost", queryString = "page=2" });
 
             Assert.True((bool)saved["valid"]);
             Assert.True((bool)again["redirectExists"]);
             Assert.True((bool)noUrl["urlInvalid"]);
             Assert.True((bool)noTarget["redirectInvalid"]);
-            var redirect = Redirects().Single(r => (string)r["url"] == "old-products");
-
-            _site.Get(Api + "DeleteRedirect?id=" + (int)redirect["notFoundId"], "admin");
+            Assert.True((bool)withQuery["valid"]);
+            Assert.Equal("localhost\tpage=2", SiteFixture.Sql("SELECT Domain, QueryString FROM SEOChecker_PageNotFound WHERE Url = 'old-products' AND QueryString <> ''"));
+            foreach (var redirect in Redirects().Where(r => (string)r["url"] == "old-products"))
+            {
+                _site.Get(Api + "DeleteRedirect?id=" + (int)redirect["notFoundId"], "admin");
+            }
 
             Assert.DoesNotContain(Redirects(), r => (string)r["url"] == "old-products");
         }
