@@ -31,15 +31,14 @@ namespace SEOChecker.Core.Helpers
 
             foreach (var part in keywordParts)
             {
-                // Each word is used as a regex pattern without escaping, so characters such as "."
-                // or "+" keep their regex meaning.
-                var pattern = part;
+                // Each word is escaped, so characters such as "." or "+" match only themselves.
+                var pattern = Regex.Escape(part);
                 // The content may hold HTML-encoded text, so the encoded form of the word is tried
                 // as well.
-                var htmlEncodedPattern = HttpUtility.HtmlEncode(part);
+                var htmlEncodedPattern = Regex.Escape(HttpUtility.HtmlEncode(part));
                 if (isValidatingBodyContent)
                 {
-                    pattern = String.Format("\\b{0}\\b", part);
+                    pattern = String.Format("\\b{0}\\b", pattern);
                     htmlEncodedPattern = String.Format("\\b{0}\\b", htmlEncodedPattern);
                 }
 

@@ -2,6 +2,7 @@ using HtmlAgilityPack;
 using SEOChecker.Extensions.Validation;
 using SEOChecker.Extensions.Validation.PageValidation;
 using SEOChecker.Tests.Support;
+using SEOChecker.Validators.ContentValidators.Keywords;
 using SEOChecker.Validators.ContentValidators.Meta;
 using SEOChecker.Validators.ContentValidators.Social;
 using SEOChecker.Validators.TemplateValidators.Meta;
@@ -53,6 +54,23 @@ namespace SEOChecker.Tests.Rules
 
             Assert.Equal("metaDescription", Assert.Single(result.ValidationErrors).Property.Alias);
             Assert.Empty(Validate(validator, "<html><head><meta name='description' content='About us' /></head></html>").ValidationErrors);
+        }
+
+        [Fact]
+        public void FocusKeywordIsLookedForInTheTitleAsPlainText()
+        {
+            ValidationResult Title(string keyword, string title)
+            {
+                var html = new HtmlDocument();
+                html.LoadHtml($"<html><head><title>{title}</title></head></html>");
+                var result = new ValidationResult(1100);
+                new SEOTitleFocusKeywordValidator().Parse(result, new FakeDocument { FocusKeyword = keyword }, html, new FakeContext { EditMode = true });
+                return result;
+            }
+
+            Assert.Empty(Title("v1.5", "Release v1.5 notes").ValidationErrors);
+            Assert.Single(Title("v1.5", "Release v105 notes").ValidationErrors);
+            Assert.Single(Title("notes)", "Release notes").ValidationErrors);
         }
 
         [Fact]
