@@ -32,7 +32,7 @@ namespace SEOChecker.Core.Helpers
             {
                 // Only assembly-qualified names come back from the other domain, so each is
                 // resolved with Type.GetType here.
-                var files = TypeResolver.GetAssignablesFromType<T>(Path.Combine(IOHelper.MapPath("~/bin", false), "*.dll"));
+                var files = TypeResolver.GetAssignablesFromType<T>(IOHelper.MapPath("~/bin", false), "*.dll");
 
                 var list = new List<Type>();
 
