@@ -14,7 +14,7 @@ namespace SEOChecker.Model.FieldConfiguration
    /// </summary>
    public class DaySelectorConfiguration : IFieldConfiguration
    {
-      public IDictionary<string, object> GetConfig()
+      public object GetConfig()
       {
          // The third value is the day number, Monday 1 through Saturday 6, with the "select day"
          // entry given 7; the first value is only the list position.
