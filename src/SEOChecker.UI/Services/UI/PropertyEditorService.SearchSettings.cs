@@ -15,7 +15,7 @@ using Umbraco.Core.IO;
 
 namespace SEOChecker.UI.Services.UI
 {
-    public class PropertyEditorService : SingleTon<PropertyEditorService>
+    public partial class PropertyEditorService : SingleTon<PropertyEditorService>
     {
         /// <summary>
         /// Yields lazily, so reflection runs again on each enumeration.

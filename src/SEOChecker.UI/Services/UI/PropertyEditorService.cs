@@ -18,7 +18,7 @@ namespace SEOChecker.UI.Services.UI
     /// Builds form tabs from the model's attributed properties and writes submitted tab values back
     /// to them.
     /// </summary>
-    public class PropertyEditorService : SingleTon<PropertyEditorService>
+    public partial class PropertyEditorService : SingleTon<PropertyEditorService>
     {
         public void SetUmbPropertyCollection(PageModel model)
         {
