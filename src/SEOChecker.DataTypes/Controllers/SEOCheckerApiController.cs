@@ -78,7 +78,7 @@ namespace SEOChecker.DataTypes.Controllers
             redirect.Url = model.Url.AsString().EnsureRelativeUrl().EnsureFirstSlash();
             redirect.ContentType = Core.Entities.ContentTypeEnum.Content;
             redirect.Domain = model.Domain.AsString();
-            redirect.QueryString = model.QueryString.AsString();
+            redirect.QueryString = UrlHelper.FormatQueryString(model.QueryString).AsString();
             redirect.RedirectUrl = model.RedirectUrl.AsString();
             
 

@@ -30,7 +30,7 @@ namespace SEOChecker.Tests.Site
             var again = Save(new { url = "/old-products/", documentID = 1052 });
             var noUrl = Save(new { url = "", documentID = 1052 });
             var noTarget = Save(new { url = "/nowhere/", documentID = 0 });
-            var withQuery = Save(new { url = "/old-products/", documentID = 1052, domain = "localhost", queryString = "page=2" });
+            var withQuery = Save(new { url = "/old-products/", documentID = 1052, domain = "localhost", queryString = "?page=2" });
 
             Assert.True((bool)saved["valid"]);
             Assert.True((bool)again["redirectExists"]);
